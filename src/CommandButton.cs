@@ -142,12 +142,12 @@ public class CommandButton : FPObject {
 					if (!GameManager.instance.GameIsDoingTutorial())
 					{
 						//Check to see if it makes sense to have an active, unlocked button for building propTypes
-						//Assumption is that all buildable props where the propType is not "PropsType.None" need to be unlocked
+						//Assumption is that all buildable props where the propType is not "PropsType.none" need to be unlocked
 						if (this.SkillCategory == SkillType.Build)
 						{
 							if (mySkill && mySkill.productionResource)
 							{
-								if (mySkill.productionResource.propsClass != PropsType.None)
+								if (mySkill.productionResource.propsClass != PropsType.none)
 								{
 									PropsType thisType = mySkill.productionResource.propsClass;
 									if (GameManager.instance.GetPropStatus(thisType))

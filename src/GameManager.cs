@@ -1530,14 +1530,14 @@ public class GameManager : MonoBehaviour {
 			food = 0.6f;
 		}
 		else if(age >= 50) {
-			if(sex == Gender.Male) {
+			if(sex == Gender.male) {
 				food = 1.0f;
 			}
 			else {
 				food = 0.75f;	// female eat less
 			}
 		}
-		else if(sex == Gender.Male) {
+		else if(sex == Gender.male) {
 			food = 1.2f;
 		}
 		
@@ -3390,7 +3390,7 @@ public class GameManager : MonoBehaviour {
 		if((int)achieveID < achievements.Length) {
 			Achievement theAchievement = achievements[(int)achieveID];
 			
-			if(theAchievement != null && theAchievement.achievementID == LocalStrings.AchievementID.ACH_humansInTribe) {
+			if(theAchievement != null && theAchievement.achievementID == LocalStrings.AchievementID.ACH_tribeSize) {
 				
 				// This records the highest tribe size ever seen, and it never goes down.
 				if(GameManager.instance.humanControllers.Count > GameManager.instance.achievementData[(int)achieveID]) {

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Random = UnityEngine.Random;
 
-public enum PathingState { none, waitingForPath, followingPath, reachedDestination, destinationWaiting, pathingError };
+public enum PathingState { none, waitingForPath, followingPath, reachedDestination, destinationWaiting, pathingError, blockedPathWait };
 public enum HumanState { spawn, idle, exploring, hunting, movement, gathering, building, crafting, tending, flee, death, huntingSearch, huntingTargetWait, huntingAttack, huntingAttackWait, huntingAmbush, huntingAmbushWait, huntingButchering, huntingFishing, tendingHealing, receivingHealing, waitForDiscovery }
 
 /// <summary>

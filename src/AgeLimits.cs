@@ -1,0 +1,1 @@
+public enum AgeLimits { Baby, Child, Adult, Senior }

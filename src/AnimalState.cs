@@ -1,0 +1,1 @@
+public enum AnimalState { spawn, idle, wander, migrate, standWait, attack, attackWait, flee, death, despawn }

@@ -1,0 +1,1 @@
+public enum FireState { Fire_Normal, Fire_Low, Fire_Out }

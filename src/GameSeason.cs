@@ -1,0 +1,1 @@
+public enum GameSeason { Spring, Summer, Fall, Winter }

@@ -1,0 +1,1 @@
+public enum GameStat { perishableFood, preservedFood, rawFood, fuel, storage }

@@ -1,0 +1,1 @@
+public enum ProductionTimeScale { seconds, minutes, hours, days }

@@ -1,0 +1,1 @@
+public enum SkillType { Basic, Build, Craft, Gather, Hunt, Tend, Need }

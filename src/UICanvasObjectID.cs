@@ -1,0 +1,1 @@
+public enum UICanvasObjectID { none, HuntingNotifyButton, HuntingChoicePanel, HumanAmbushTarget, AnimalTargetMarker, HumanAmbushSelectPanel, SkillsTab, AmbushPanelGoButton }

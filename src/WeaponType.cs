@@ -1,0 +1,1 @@
+public enum WeaponType { none, spear, bow, sling, spearThrower }
