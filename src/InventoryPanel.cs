@@ -1,0 +1,102 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Lists every material and product the tribe can hold, one InventoryCell each, with its count
+/// from GameManager. Cells are made the first time the panel fills and only their counts change
+/// afterwards, so a tooltip that is showing is not cut short by a refresh.
+/// </summary>
+public class InventoryPanel : MonoBehaviour {
+
+	public GameObject cellPrefab;
+	public VerticalLayoutGroup grid;
+
+	// sprites indexed by the enum value; missing entries give no sprite
+	public Sprite[] materialImages;
+	public Sprite[] productImages;
+
+	private InventoryCell[] materialCells;
+	private InventoryCell[] productCells;
+
+	void Start () {
+	}
+
+	void Update () {
+	}
+
+	public void OpenPanel() {
+		gameObject.SetActive(true);
+		UpdateInventory();
+	}
+
+	public void ClosePanel() {
+		gameObject.SetActive(false);
+	}
+
+	public void UpdateInventory() {
+		if (materialCells == null) {
+			CreateCells();
+		}
+		float[] materials = GameManager.instance.materials;
+		for (int i = 0; i < materialCells.Length; i++) {
+			if (materialCells[i]) {
+				materialCells[i].count.text = ((int)materials[i]).ToString();
+			}
+		}
+		float[] products = GameManager.instance.products;
+		for (int i = 0; i < productCells.Length; i++) {
+			if (productCells[i]) {
+				productCells[i].count.text = ((int)products[i]).ToString();
+			}
+		}
+	}
+
+	/// <summary>
+	/// One cell per stock slot of GameManager; the "none" material has no cell.
+	/// </summary>
+	private void CreateCells() {
+		materialCells = new InventoryCell[GameManager.instance.materials.Length];
+		productCells = new InventoryCell[GameManager.instance.products.Length];
+		if (grid && cellPrefab) {
+			for (int i = 0; i < materialCells.Length; i++) {
+				ResourceMaterial thisMaterial = (ResourceMaterial)i;
+				if (thisMaterial != ResourceMaterial.none) {
+					materialCells[i] = CreateCell(thisMaterial.ToString(), GetMaterialImage(thisMaterial));
+				}
+			}
+			for (int i = 0; i < productCells.Length; i++) {
+				ProductsType thisProduct = (ProductsType)i;
+				if (thisProduct != ProductsType.none) {
+					productCells[i] = CreateCell(thisProduct.ToString(), GetProductImage(thisProduct));
+				}
+			}
+		}
+	}
+
+	private InventoryCell CreateCell(string itemName, Sprite itemSprite) {
+		GameObject g = Instantiate(cellPrefab) as GameObject;
+		g.transform.SetParent(grid.transform);
+		InventoryCell cell = g.GetComponent<InventoryCell>();
+		if (cell) {
+			cell.inventoryImageButton.image.sprite = itemSprite;
+			// the name is the tooltip, shown for a while when the cell is tapped
+			cell.buttonText.text = itemName;
+			cell.buttonText.gameObject.SetActive(false);
+		}
+		return cell;
+	}
+
+	public Sprite GetMaterialImage(ResourceMaterial material) {
+		if (materialImages != null && (int)material < materialImages.Length) {
+			return materialImages[(int)material];
+		}
+		return null;
+	}
+
+	public Sprite GetProductImage(ProductsType product) {
+		if (productImages != null && (int)product < productImages.Length) {
+			return productImages[(int)product];
+		}
+		return null;
+	}
+}
