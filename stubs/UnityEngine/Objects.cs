@@ -40,6 +40,12 @@ namespace UnityEngine {
 			return id;
 		}
 
+		// A new start numbers objects from the beginning again, as a new process would, so a level
+		// built in the same order gives its objects the same ids (HumanSpawner keys saves by them).
+		internal static void ResetIds() {
+			lastId = 0;
+		}
+
 		public override string ToString() {
 			return name + " (" + GetType().FullName + ")";
 		}

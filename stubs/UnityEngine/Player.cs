@@ -146,6 +146,7 @@ namespace UnityEngine {
 
 		static void Clear() {
 			World.Clear();
+			Object.ResetIds();
 			Time.Reset();
 			Input.Reset();
 			Physics2D.Reset();
