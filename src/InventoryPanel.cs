@@ -75,6 +75,7 @@ public class InventoryPanel : MonoBehaviour {
 
 	private InventoryCell CreateCell(string itemName, Sprite itemSprite) {
 		GameObject g = Instantiate(cellPrefab) as GameObject;
+		g.name = itemName;
 		g.transform.SetParent(grid.transform);
 		InventoryCell cell = g.GetComponent<InventoryCell>();
 		if (cell) {

@@ -168,8 +168,9 @@ namespace UnityEngine {
 			}
 			if (e.TryGetProperty("components", out v)) {
 				foreach (JsonElement ce in v.EnumerateArray()) {
+					// "component" names the type where the component has a field called "type"
 					JsonElement typeEl;
-					string typeName = ce.TryGetProperty("type", out typeEl) ? typeEl.GetString() : "";
+					string typeName = ce.TryGetProperty("component", out typeEl) || ce.TryGetProperty("type", out typeEl) ? typeEl.GetString() : "";
 					Type t = FindType(typeName);
 					if (t == null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract) {
 						ctx.Warn("object " + name + ": no component type " + typeName);
@@ -194,8 +195,9 @@ namespace UnityEngine {
 		// ---- fields
 
 		static void SetFields(object target, JsonElement e, Context ctx) {
+			string typeKey = e.TryGetProperty("component", out _) ? "component" : "type";
 			foreach (JsonProperty p in e.EnumerateObject()) {
-				if (p.Name != "type") {
+				if (p.Name != typeKey) {
 					SetMember(target, p.Name, p.Value, ctx);
 				}
 			}
