@@ -441,6 +441,8 @@ namespace UnityEngine {
 				}
 			}
 			WakeAll();
+			// What destroyed itself in Awake is gone before the level's first frame, so it never starts.
+			ProcessDestroys();
 		}
 
 		internal static void SendQuit() {
