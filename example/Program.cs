@@ -210,18 +210,7 @@ public static class Program {
 	// The active texts on screen (UI and world texts in a camera's view), the open commands, the
 	// humans (by name) and animals in the main camera's view, and where the view is.
 	static void Look() {
-		List<string> texts = new List<string>();
-		foreach (Text text in Object.FindObjectsOfType<Text>()) {
-			if (text.enabled && text.text.Trim().Length > 0 && OnScreen(text.gameObject)) {
-				texts.Add(text.text);
-			}
-		}
-		foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>()) {
-			if (mesh.text.Trim().Length > 0 && OnScreen(mesh.gameObject)) {
-				texts.Add(mesh.text);
-			}
-		}
-		foreach (string s in texts) {
+		foreach (string s in Texts()) {
 			Console.WriteLine("  " + s.Trim().Replace("\r", "").Replace("\n", " | "));
 		}
 
@@ -261,6 +250,22 @@ public static class Program {
 		if (cam != null) {
 			Console.WriteLine("view: x " + cam.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", size " + cam.orthographicSize.ToString("0.0", CultureInfo.InvariantCulture));
 		}
+	}
+
+	// The active texts on screen: UI texts and world texts in a camera's view.
+	public static List<string> Texts() {
+		List<string> texts = new List<string>();
+		foreach (Text text in Object.FindObjectsOfType<Text>()) {
+			if (text.enabled && text.text.Trim().Length > 0 && OnScreen(text.gameObject)) {
+				texts.Add(text.text);
+			}
+		}
+		foreach (TextMesh mesh in Object.FindObjectsOfType<TextMesh>()) {
+			if (mesh.text.Trim().Length > 0 && OnScreen(mesh.gameObject)) {
+				texts.Add(mesh.text);
+			}
+		}
+		return texts;
 	}
 
 	// Under a canvas (the screen UI), or in the view of a camera.

@@ -25,6 +25,29 @@ public sealed class Game : IDisposable
 		Player.RunFrames(2);
 	}
 
+	/// <summary>
+	/// Taps what the player would tap by that name or label (see the example's tap command).
+	/// </summary>
+	public static void Tap(string label)
+	{
+		GameObject target = Program.Find(label);
+		Xunit.Assert.True(target != null, "nothing to tap named '" + label + "'");
+		Xunit.Assert.True(Player.Tap(target), "could not tap '" + label + "'");
+	}
+
+	/// <summary>
+	/// True when an active text on screen contains this text.
+	/// </summary>
+	public static bool Shows(string text)
+	{
+		foreach (string s in Program.Texts()) {
+			if (s.Contains(text)) {
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public void Dispose()
 	{
 		Player.Reset();
