@@ -6,8 +6,9 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Central singleton that owns the game clock, stockpiles, tribe and prop lists, and save/load. It
-/// persists across scene loads, so state read in Start carries over between levels.
+/// Central singleton that owns the game clock, stockpiles, tribe and prop lists, and save/load. Each
+/// level's copy takes over from the last one, so state saved before a level change is read again in
+/// the new level's Start.
 /// </summary>
 public class GameManager : MonoBehaviour {
 	
@@ -188,9 +189,9 @@ public class GameManager : MonoBehaviour {
 
 	void Awake() 
 	{
-		// The first instance claims the singleton and survives scene loads. Any later copy, such
-		// as one placed in another scene, destroys itself. Both re-find the camera controller for
-		// the scene being loaded.
+		// The first instance claims the singleton and is kept through the next scene load. The
+		// GameManager of the newly loaded level destroys it and takes over, so its own Start loads
+		// the saved game for that level. Both find the camera controller of the scene being loaded.
 		if (_instance == null) {
 			
 			_instance = this;
@@ -203,8 +204,10 @@ public class GameManager : MonoBehaviour {
 			myCameraController = FindObjectOfType<CameraController>();
 			doingTutorial = false;
 			
-			if(this != _instance) {		// found a duplicate outside of the singleton's hierarchy, maybe in camp
-				Destroy(gameObject);
+			if(this != _instance) {		// the last level's instance: this level's copy takes over
+				Destroy(_instance.gameObject);
+				_instance = this;
+				DontDestroyOnLoad(gameObject);
 			}
 		}
 	}
