@@ -41,8 +41,8 @@ public class HumanSpawner : MonoBehaviour
 		string title = Application.loadedLevelName;
 		string titleToMatch = title + this.GetInstanceID().ToString();
 
-		// Nothing in the shown code writes this key, so the check passes whenever the key is
-		// unset.
+		// HumanController writes this key when the spawned human is discovered, so a found
+		// human is not spawned again.
 		if (PlayerPrefs.GetInt(titleToMatch) == 0)	// Only do this if it hasn't been spawned already
 		{
 			if (spawnInstant)	// Just spawn a character without having to do the Criteria Checks
