@@ -1,0 +1,330 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+using Body = LocalStrings.PopupMainBodyStrings;
+
+// The level change and jobs 20-23: tutorial, world-map travel, camera, discovery.
+public class WorldTests
+{
+	// Level change: the new level's GameManager takes over and runs its Start for the tribe that
+	// travelled, the stocks and the clock saved by the old one.
+	[Fact]
+	public void TheNewLevelsGameManagerTakesOverWithTheTribeThatTravelled()
+	{
+		using (Game game = new Game()) {
+			game.Start();
+			GameManager first = GameManager.instance;
+			first.AddToMaterials(ResourceMaterial.wood, 5);
+			List<string> tribe = Names();
+			int day = first.GetCurrentGameDay();
+
+			Game.Tap("WorldMapButton");
+			Game.Tap("Go");
+			Player.RunFrames(2);
+
+			GameManager gm = GameManager.instance;
+			Assert.Equal("a13_lascaux", Application.loadedLevelName);
+			Assert.True(first == null);
+			Assert.Equal(tribe, Names());
+			Assert.Equal(5, gm.GetMaterialsTotal(ResourceMaterial.wood));
+			Assert.Equal(day, gm.GetCurrentGameDay());
+			Assert.NotNull(gm.GetDeconstructSkill());
+
+			Player.Quit();
+			string saved = File.ReadAllText(Path.Combine(game.DataFolder, "Data", "humanData.xml"));
+			Assert.Equal(tribe.Count, saved.Split("<Name>").Length - 1);
+		}
+	}
+
+	// Job 21: the map button's dialog shows the trip; cancel closes it, go loads a13_lascaux with the
+	// tribe by the starting camera and charges food, fuel and storage.
+	[Fact]
+	public void WorldMapTravelChargesTheTrip()
+	{
+		using (Game game = new Game()) {
+			game.Start();
+			GameManager gm = GameManager.instance;
+			gm.AddToMaterials(ResourceMaterial.fuel, 30);
+			gm.AddToMaterials(ResourceMaterial.food_perishable, 40);
+			gm.AddToProducts(ProductsType.basket, 2);
+
+			// Four adults eat 4.4 a day; fuel is 3 a day; two baskets carry 20 of a load of 30 + 40 * 0.5.
+			Game.Tap("WorldMapButton");
+			Assert.True(Game.Shows("Travel Time: 3 Days"));
+			Assert.True(Game.Shows("Food: 9 Days"));
+			Assert.True(Game.Shows("Fuel: 10 Days"));
+			Assert.True(Game.Shows("Storage: 40%"));
+			Game.Tap("Cancel");
+			Assert.False(Game.Shows("Travel Time"));
+
+			Game.Tap("WorldMapButton");
+			Game.Tap("Go");
+			Player.RunFrames(2);
+			gm = GameManager.instance;
+			Assert.Equal("a13_lascaux", Application.loadedLevelName);
+			foreach (HumanController human in gm.humanControllers) {
+				Assert.InRange(human.transform.position.x, -5, 5);
+			}
+			// The first visit pays 50 preserved food; the trip eats 13.2 of it and burns 9 fuel, and
+			// the baskets keep 20 of the load left: 21 fuel + 40 * 0.5 + 50 * 0.25.
+			float kept = 20 / 53.5f;
+			Assert.Equal((30 - 9) * kept, gm.GetMaterialsTotal(ResourceMaterial.fuel), 3);
+			Assert.Equal(40 * kept, gm.GetMaterialsTotal(ResourceMaterial.food_perishable), 3);
+			Assert.Equal(2, gm.achievementData[(int)LocalStrings.AchievementID.ACH_levelsVisited]);
+			Assert.Equal(1, gm.achievementData[(int)LocalStrings.AchievementID.ACH_visitLascaux]);
+		}
+	}
+
+	// Job 20: popups in order, only the step's command shown, steps that wait for a selection, a
+	// command or a sighting; the skip button loads tundra_c2 a second later, out of the tutorial.
+	[Fact]
+	public void TutorialLeadsStepByStepAndSkipLoadsTheFirstLevel()
+	{
+		using (Game game = new Game()) {
+			Random.seed = 4;
+			game.Start("tutorial");
+			GameManager gm = GameManager.instance;
+			Player.RunSeconds(2);
+			Assert.True(Shows(Body.tutorial_start));
+			Assert.Empty(Commands());
+			Ok(Body.tutorial_start_A);
+			Ok(Body.tutorial_build_menu);
+			Assert.Equal(new[] { "build_campfire" }, Commands());
+
+			// The build-menu step waits for the Build menu, not for the popup to close.
+			Game.Tap("OK");
+			Player.RunSeconds(2);
+			Assert.False(Shows(Body.tutorial_build_menu) || Shows(Body.tutorial_build_fire));
+			Game.Tap("Build");
+			Player.RunSeconds(2);
+			Assert.True(Shows(Body.tutorial_build_fire));
+			Command(null, "build_campfire", true);
+			Player.TapWorld(new Vector3(3, -2, 0));
+			Player.RunSeconds(30);
+			Assert.True(Shows(Body.tutorial_build_tent));
+			Command("Build", "build_tent", true);
+			Player.TapWorld(new Vector3(-3, -2, 0));
+			Player.RunSeconds(40);
+			// The tutorial's 7 wood and 4 leather build the fire and the tent.
+			Assert.Equal(2, gm.gameProps.Count);
+			Assert.Equal(0, gm.GetMaterialsTotal(ResourceMaterial.leather));
+
+			Ok(Body.tutorial_gather_food);
+			Command("Gather", "gather_food", true);
+			Assert.True(Shows(Body.tutorial_gather_fuel));
+			Command("Gather", "gather_fuel", true);
+			Ok(Body.tutorial_hunt_start);
+			Ok(Body.tutorial_hunt_info);
+			// The sighting step waits for the hunters' notify button.
+			Scout();
+			Assert.True(Shows(Body.tutorial_hunt_prey));
+			Game.Tap("HuntingNotifyButton");
+			Player.RunSeconds(2);
+			Assert.True(Shows(Body.tutorial_hunt_keepsearching));
+
+			Game.Tap("SkipTutorialButton");
+			Assert.True(Game.Shows("Loading"));
+			Player.RunSeconds(0.5f);
+			Assert.Equal("tutorial", Application.loadedLevelName);
+			Player.RunSeconds(1);
+			Assert.Equal("tundra_c2", Application.loadedLevelName);
+			Assert.False(GameManager.instance.GameIsDoingTutorial());
+			Assert.Equal(4, GameManager.instance.humanControllers.Count);
+		}
+	}
+
+	// Job 22: swipes between camera nodes at full zoom-out, pinch zoom within the limits, scene
+	// buttons, double tap to centre; the hunter camera goes to a sighting and a pinch cancels it.
+	[Fact]
+	public void CameraSwipesZoomsCentresAndFollowsTheHunters()
+	{
+		using (Game game = new Game()) {
+			Random.seed = 4;
+			game.Start();
+			float view = 2 * 7.5f * 1280 / 720;
+			Swipe(1000, 300);
+			At(view);
+			Swipe(300, 350);
+			At(view);
+			Swipe(300, 1000);
+			At(0);
+			Player.Pinch(false);
+			Assert.Equal(5, Camera.main.orthographicSize);
+			Swipe(1000, 300);
+			At(0);
+			Player.Pinch(true);
+			Assert.Equal(7.5f, Camera.main.orthographicSize);
+			Game.Tap("SceneButton1");
+			Player.RunSeconds(2);
+			At(-view);
+			// 460 px right of the centre is 460 * 15 / 720 units.
+			Player.Tap(new Vector2(1100, 300));
+			Player.Tap(new Vector2(1100, 300));
+			Player.RunSeconds(2);
+			At(-view + 460 * 15 / 720f);
+
+			Scout();
+			Game.Tap("HuntingNotifyButton");
+			Player.RunSeconds(2);
+			Assert.InRange(X(), view / 2, view);
+
+			// Left alone, the hunter camera would follow this attack within 12 seconds.
+			Random.seed = 3;
+			Game.Tap("Attack");
+			Player.Pinch(false);
+			float camX = X();
+			Player.RunSeconds(20);
+			Assert.True(Hunter() != null);
+			Assert.Equal(camX, X());
+		}
+	}
+
+	// Job 23: a member at the flint shows its popup once, the wanderer joins within 10 units and
+	// does not spawn again; the cave at Lascaux's camp is found and a tent in it gives the bonus.
+	[Fact]
+	public void MembersFindFlintTheWandererAndTheCave()
+	{
+		using (Game game = new Game()) {
+			Random.seed = 3;
+			game.Start();
+			GameManager gm = GameManager.instance;
+			Command("Gather", "gather_flint", true);
+			for (int i = 0; i < 40 && gm.humanControllers.Count < 5; i++) {
+				Player.RunSeconds(1);
+			}
+			Assert.Equal(5, gm.humanControllers.Count);
+			Assert.True(Game.Shows("Greetings"));
+			// The gatherer reaches the flint just after; its popup waits for this one to close.
+			Player.RunSeconds(5);
+			Game.Tap("OK");
+			Assert.True(Shows(Body.info_first_flint));
+			Assert.Equal(1, PlayerPrefs.GetInt("first_flint_trigger"));
+
+			Player.Quit();
+			game.Start();
+			Player.RunSeconds(2);
+			Assert.Equal(5, GameManager.instance.humanControllers.Count);
+			Assert.Equal(5, Object.FindObjectsOfType<HumanController>().Length);
+		}
+		using (Game game = new Game()) {
+			game.Start("a13_lascaux");
+			Player.RunSeconds(1);
+			GameManager gm = GameManager.instance;
+			Assert.True(Shows(Body.discover_cave));
+			Assert.Equal(1, gm.achievementData[(int)LocalStrings.AchievementID.ACH_cavesFound]);
+			GameObject caveIcon = Object.FindObjectOfType<HudManager>().caveBonusIcon;
+			Assert.False(caveIcon.activeSelf);
+
+			gm.AddToMaterials(ResourceMaterial.wood, 4);
+			gm.AddToMaterials(ResourceMaterial.leather, 4);
+			Command("Build", "build_tent", true);
+			Player.TapWorld(new Vector3(2, -3, 0));
+			Player.RunSeconds(40);
+			Assert.True(gm.levelCaveBonus);
+			Assert.True(caveIcon.activeSelf);
+		}
+	}
+
+	// ---- helpers
+
+	static List<string> Names()
+	{
+		List<string> names = new List<string>();
+		foreach (HumanController human in GameManager.instance.humanControllers) {
+			names.Add(human ? human.myHumanInfo.Name : "(destroyed)");
+		}
+		return names;
+	}
+
+	static bool Shows(Body text)
+	{
+		return Game.Shows(LocalStrings.GetPopupMainBodyStringForCurrentLanguage(text));
+	}
+
+	// Closes the popup on screen; the next one is this text.
+	static void Ok(Body next)
+	{
+		Game.Tap("OK");
+		Player.RunSeconds(2);
+		Assert.True(Shows(next), "no popup " + next);
+	}
+
+	// The command menu's commands on show.
+	static List<string> Commands()
+	{
+		List<string> skills = new List<string>();
+		foreach (CommandButton button in Object.FindObjectsOfType<CommandButton>()) {
+			if (button.mySkill && !button.myResourceInfo) {
+				skills.Add(button.mySkill.name);
+			}
+		}
+		return skills;
+	}
+
+	// Opens the category, taps the command and, with go, sends the first free member.
+	static void Command(string category, string skill, bool go)
+	{
+		if (category != null) {
+			Game.Tap(category);
+			Player.RunSeconds(1);
+		}
+		Game.Tap(skill);
+		Player.RunSeconds(1);
+		if (go) {
+			foreach (HumanSelectCell cell in Object.FindObjectsOfType<HumanSelectCell>()) {
+				if (cell.humanToggle.interactable) {
+					Player.Tap(cell.gameObject);
+					break;
+				}
+			}
+			Game.Tap("Go");
+			Player.RunSeconds(1);
+		}
+	}
+
+	// Sends every hunter to scout right and waits for a sighting.
+	static void Scout()
+	{
+		Command("Hunt", "hunt_scout", false);
+		foreach (HumanSelectCell cell in Object.FindObjectsOfType<HumanSelectCell>()) {
+			if (cell.humanToggle.interactable) {
+				Player.Tap(cell.gameObject);
+			}
+		}
+		Game.Tap("Right");
+		GameObject notify = GameManager.instance.GetHuntingNotifyButtonObject();
+		for (int i = 0; i < 60 && !notify.activeSelf; i++) {
+			Player.RunSeconds(1);
+		}
+		Assert.True(notify.activeSelf, "no sighting");
+	}
+
+	static void Swipe(float fromX, float toX)
+	{
+		Player.Drag(new Vector2(fromX, 360), new Vector2(toX, 360));
+		Player.RunSeconds(2);
+	}
+
+	static float X()
+	{
+		return Camera.main.transform.position.x;
+	}
+
+	// The camera is there (it eases in to within a tenth of a unit or so).
+	static void At(float x)
+	{
+		Assert.InRange(X(), x - 0.5f, x + 0.5f);
+	}
+
+	static HumanController Hunter()
+	{
+		foreach (HumanController human in GameManager.instance.humanControllers) {
+			if (human.IsHumanHunting()) {
+				return human;
+			}
+		}
+		return null;
+	}
+}
