@@ -3190,8 +3190,7 @@ public class GameManager : MonoBehaviour {
 				int health = controller.myHumanInfo.health;
 				
 				// Candidates are hurt, diseased, or carrying a diseased or hurt child, and not the
-				// healer. Both picks are checked after each member, so the first candidate found
-				// is returned at once.
+				// healer.
 				if(health < 100 || info.diseased || (info.carryingChild && IsBabyDiseasedOrHurt(info.carriedChildName))) {
 					if(health < healthLow) {
 						noDisease = controller;
@@ -3210,15 +3209,15 @@ public class GameManager : MonoBehaviour {
 					}
 				}
 			}
+		}
 
-			// Below 25 health, a diseased candidate wins over the merely injured one.
-			if(healthLow <= 25 && noDiseaseLowHealth != null) {
-				return noDiseaseLowHealth;
-			}
+		// Below 25 health, a diseased candidate wins over the merely injured one.
+		if(healthLow <= 25 && noDiseaseLowHealth != null) {
+			return noDiseaseLowHealth;
+		}
 
-			if(noDisease) {
-				return noDisease;
-			}
+		if(noDisease) {
+			return noDisease;
 		}
 		
 		return null;

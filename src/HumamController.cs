@@ -1811,6 +1811,10 @@ public class HumanController : FPObject
 			}
 			else
 			{
+				// healed: the remedy is used, so the cleanup does not refund it; the bed is free again
+				MoveToResource = false;
+				PropResourceInfo.SetInUse(false);
+				PropResourceInfo = null;
 				SetAnimState(idleAnim);
 				SetHumanState(HumanState.idle);
 			}
@@ -2954,6 +2958,7 @@ public class HumanController : FPObject
 			else
 			{
 				SetHumanState(HumanState.idle); 
+				myGameManager.RefundMaterialsForSkill(thisSkill);	// nobody to heal: the remedy taken after this call is given back
 				myGameManager.DoInfoPopup(LocalStrings.PopupTitleStrings.info, LocalStrings.PopupMainBodyStrings.info_no_wounded, LocalStrings.PopupFooterStrings.empty);
 			}
 		}
