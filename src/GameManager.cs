@@ -809,6 +809,14 @@ public class GameManager : MonoBehaviour {
 							}
 						}
 					}
+					// A carried baby finds its carer again by name, so it follows them as after its birth.
+					foreach(HumanController carer in humanControllers) {
+						foreach(HumanController baby in humanControllers) {
+							if(baby.isBaby && baby.myHumanInfo.Name == carer.myHumanInfo.carriedChildName) {
+								baby.myMom = carer.gameObject;
+							}
+						}
+					}
 				}
 			}
 		}
