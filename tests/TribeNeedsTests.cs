@@ -46,9 +46,9 @@ public class TribeNeedsTests
 			Game.Tap("Go");
 			Player.RunSeconds(30);
 			Assert.Equal(HumanState.tendingHealing, healer.myState);
-			Assert.Equal(HumanState.receivingHealing, Patient(2).myState);
+			Assert.Equal(HumanState.receivingHealing, Human(2).myState);
 			Assert.True(Vector2.Distance(healer.transform.position, bed.transform.position) < 1);
-			Assert.True(Vector2.Distance(Patient(2).transform.position, bed.transform.position) < 1);
+			Assert.True(Vector2.Distance(Human(2).transform.position, bed.transform.position) < 1);
 			Player.RunSeconds(50);
 
 			Assert.Equal(100, sick.health);
@@ -104,7 +104,7 @@ public class TribeNeedsTests
 			Assert.True(babies[0] == null);
 			Assert.True(carer.myHumanInfo.carryingChild);
 			Assert.Equal(tribe + 1, gm.humanControllers.Count);
-			HumanController child = Patient(tribe);
+			HumanController child = Human(tribe);
 			Assert.Equal(carer.myHumanInfo.carriedChildName, child.myHumanInfo.Name);
 			Assert.True(child.isBaby);
 			Player.RunSeconds(10);
@@ -232,12 +232,12 @@ public class TribeNeedsTests
 
 	// ---- helpers
 
-	static HumanController Patient(int i) {
+	static HumanController Human(int i) {
 		return (HumanController)GameManager.instance.humanControllers[i];
 	}
 
 	static HumanInfo Member(int i) {
-		return Patient(i).myHumanInfo;
+		return Human(i).myHumanInfo;
 	}
 
 	static bool[] Flags(System.Func<HumanInfo, bool> flag) {
