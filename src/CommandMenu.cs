@@ -285,6 +285,10 @@ public class CommandMenu : MonoBehaviour {
 				myInputManager.DoNoPropForSkill(thisSkill);
                 return;
 			}
+			// a command from the category menu is done at the prop found
+			if (thisResource == null){
+				thisResource = foundProp.GetComponent<ResourceInfo>();
+			}
 		}
 
 		// see if a required tool is in inventory and has decent durability
