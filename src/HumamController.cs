@@ -795,9 +795,9 @@ public class HumanController : FPObject
 					
 				}
 
-				// Only prop resources are destroyed when walking is cut short; gathered scene
-				// resources are just freed.
-				if(CurrentResource.propsClass != PropsType.none)
+				// Only a prop still to be built is destroyed when walking is cut short; built
+				// props (a fire being tended) and gathered scene resources are just freed.
+				if(CurrentResource.propsClass != PropsType.none && !myGameManager.gameProps.Contains(CurrentResource.gameObject))
 				{
 					DestroyObject(CurrentResource.gameObject);
 				}
@@ -2847,6 +2847,7 @@ public class HumanController : FPObject
 	{
 		SetHumanState(HumanState.crafting);
 		SetCurrentResource(thisSkill);
+		GatherResourceMaterial = thisSkill.skillResource;
 		GetCraftingDestination(thisSkill, thisResource);
 	}
 
