@@ -976,6 +976,7 @@ public class GameManager : MonoBehaviour {
 								ResourceInfo info = newRL.GetComponentInChildren<ResourceInfo>();
 								if(info) {
 									info.specialCommand = thisProp._iProp.specialCommand;
+									CreateCommandButtons(info);
 									if(info.propsClass == PropsType.prop_tent) {
 										// Loading a tent moves campLocation to its nearest camera
 										// node.
@@ -1010,6 +1011,7 @@ public class GameManager : MonoBehaviour {
 													ResourceInfo cookInfo = newCOOK.GetComponentInChildren<ResourceInfo>();
 													if(cookInfo) {
 														cookInfo.cookingFireObject = newRL;
+														CreateCommandButtons(cookInfo);
 													}				
 									
 													Vector3 flipCook = Camera.main.WorldToViewportPoint(newCOOK.transform.position);
