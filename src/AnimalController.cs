@@ -860,6 +860,7 @@ public class AnimalController : FPObject {
         endMarker.x = startMarker.x + posMag;
         endMarker.y = startMarker.y + posMag2;
         endMarker.z = startMarker.z;
+        endMarker = CheckNavBounds(endMarker);
 
         // calculate a path or we're gonna walk through walls!
         if (NavMesh2D.SceneHasNavmesh()) {
