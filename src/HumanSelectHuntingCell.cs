@@ -53,6 +53,7 @@ public class HumanSelectHuntingCell : MonoBehaviour {
                 throwerButton.isOn = true;
                 myPanel.UseWeaponType (ProductsType.spear_thrower);
             } else {
+                thisHuman.SetWeapon (WeaponType.sling);
                 slingButton.isOn = true;
             }
 
