@@ -285,20 +285,14 @@ public static class Levels {
 		go.GetComponent<ResourceInfo>().placedInLevel = true;
 	}
 
-	// The river just below the walkable band: fishing (a Hunt command) walks to the nearest
-	// ResourceInfo of the fishing skill's material, so the water is one, of fish and water.
+	// The river just below the walkable band, with fish in it: fishing (a Hunt command) walks to the
+	// nearest ResourceInfo of fish, and a catch takes that one away, so a spawner puts fish back.
 	static void Water(Vector3 pos) {
 		GameObject go = Make("Water", pos);
 		go.layer = LayerMask.NameToLayer("Water");
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<WaterObject>();
-		ResourceInfo info = go.AddComponent<ResourceInfo>();
-		info.AssetName = "water";
-		info.ResourceType = new ResourceMaterial[] { ResourceMaterial.fish, ResourceMaterial.water };
-		info.placedInLevel = true;
-		info.CommandButtonSkills = new SkillData[0];
-		info.resourceComponents = new NeededResource[0];
-		info.requiredTools = new ToolType[0];
+		Spawner("FishSpawner", "fish", pos, 2);
 	}
 
 	// The flint outcrop and, around it, the zone whose first visit by a tribe member tells the
