@@ -50,7 +50,7 @@ public static class Levels {
 
 	// tundra_c2: three views. Left: the river, the flint outcrop and a wanderer waiting to be found.
 	// Camp (the start): the tribe, food and fuel. Right: the reindeer herd, the cave and the world
-	// map button. Hyenas come in from the far left after a day. The tutorial is the same ground
+	// map button. Hyenas prowl by the flint, left, after a day. The tutorial is the same ground
 	// with its steps, a skip button and a map button back to tundra_c2, without hyenas or wanderer.
 	static void Tundra(bool tutorial) {
 		float left = -ViewWidth;
@@ -82,7 +82,7 @@ public static class Levels {
 			Tutorial();
 		} else {
 			WorldMap(new Vector3(right + 11, 2, -1), "a13_lascaux", 3);
-			Animals("HyenaSpawner", "hyena", new Vector3(left - 11, -3, 0), 1, ProductionTimeScale.days);
+			Animals("HyenaSpawner", "hyena", new Vector3(left - 4, -2, 0), 1, ProductionTimeScale.days);
 			Wanderer(new Vector3(left - 8, -4, 0));
 		}
 	}
