@@ -50,7 +50,7 @@ public static class Levels {
 
 	// tundra_c2: three views. Left: the river, the flint outcrop and a wanderer waiting to be found.
 	// Camp (the start): the tribe, food and fuel. Right: the reindeer herd, the cave and the world
-	// map button. Hyenas come in from the far left after a day. The tutorial is the same ground
+	// map button. Hyenas prowl by the flint, left, after a day. The tutorial is the same ground
 	// with its steps, a skip button and a map button back to tundra_c2, without hyenas or wanderer.
 	static void Tundra(bool tutorial) {
 		float left = -ViewWidth;
@@ -82,7 +82,7 @@ public static class Levels {
 			Tutorial();
 		} else {
 			WorldMap(new Vector3(right + 11, 2, -1), "a13_lascaux", 3);
-			Animals("HyenaSpawner", "hyena", new Vector3(left - 11, -3, 0), 1, ProductionTimeScale.days);
+			Animals("HyenaSpawner", "hyena", new Vector3(left - 4, -2, 0), 1, ProductionTimeScale.days);
 			Wanderer(new Vector3(left - 8, -4, 0));
 		}
 	}
@@ -285,20 +285,14 @@ public static class Levels {
 		go.GetComponent<ResourceInfo>().placedInLevel = true;
 	}
 
-	// The river just below the walkable band: fishing (a Hunt command) walks to the nearest
-	// ResourceInfo of the fishing skill's material, so the water is one, of fish and water.
+	// The river just below the walkable band, with fish in it: fishing (a Hunt command) walks to the
+	// nearest ResourceInfo of fish, and a catch takes that one away, so a spawner puts fish back.
 	static void Water(Vector3 pos) {
 		GameObject go = Make("Water", pos);
 		go.layer = LayerMask.NameToLayer("Water");
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<WaterObject>();
-		ResourceInfo info = go.AddComponent<ResourceInfo>();
-		info.AssetName = "water";
-		info.ResourceType = new ResourceMaterial[] { ResourceMaterial.fish, ResourceMaterial.water };
-		info.placedInLevel = true;
-		info.CommandButtonSkills = new SkillData[0];
-		info.resourceComponents = new NeededResource[0];
-		info.requiredTools = new ToolType[0];
+		Spawner("FishSpawner", "fish", pos, 2);
 	}
 
 	// The flint outcrop and, around it, the zone whose first visit by a tribe member tells the
