@@ -888,6 +888,12 @@ public class GameManager : MonoBehaviour {
 			gameScore = PlayerPrefs.GetInt("GameScore");
 		}
 		
+		// weapon wear, as SaveGameData writes it
+		arrowUses = PlayerPrefs.GetInt("ArrowUses");
+		bowUses = PlayerPrefs.GetInt("BowUses");
+		spearUses = PlayerPrefs.GetInt("SpearUses");
+		spearThrowerUses = PlayerPrefs.GetInt("SpearThrowerUses");
+		
 		// first instance notifications
 		if(PlayerPrefs.GetInt("first_dangerous_animal_trigger") == 0) {
 			first_dangerous_animal_trigger = false;

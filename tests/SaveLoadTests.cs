@@ -15,6 +15,7 @@ public class SaveLoadTests
 			GameManager gm = GameManager.instance;
 			gm.AddToMaterials(ResourceMaterial.wood, 5);
 			gm.AddToProducts(ProductsType.spear, 2);
+			gm.UseWeapon(ProductsType.spear);
 			List<string> tribe = Tribe();
 			int day = gm.GetCurrentGameDay();
 			int hour = gm.GetCurrentGameHour();
@@ -30,6 +31,7 @@ public class SaveLoadTests
 			Assert.Equal(tribe, Tribe());
 			Assert.Equal(5, gm.GetMaterialsTotal(ResourceMaterial.wood));
 			Assert.Equal(2, gm.GetProductsTotal(ProductsType.spear));
+			Assert.Equal(1, gm.spearUses);
 			Assert.Equal(day, gm.GetCurrentGameDay());
 			Assert.Equal(hour, gm.GetCurrentGameHour());
 		}
