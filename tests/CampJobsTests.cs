@@ -11,7 +11,7 @@ public class CampJobsTests
 	public void CategoriesAndResourcesShowTheirCommandsWithHelp()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			Game.Tap("Build");
 			Player.RunSeconds(1);
 			Assert.Equal(Color.white, Shown("build_campfire").GetComponent<SpriteRenderer>().color);
@@ -45,7 +45,7 @@ public class CampJobsTests
 	public void CommandsShortOfSomethingShowTheirNoticeInstead()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			InputManager input = Object.FindObjectOfType<InputManager>();
 			GameManager gm = GameManager.instance;
 
@@ -78,7 +78,7 @@ public class CampJobsTests
 	public void GatherBringsBackFoodAndWoodFromTheNearestResources()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			HumanController hunter = With("hunt_scout");
 			HumanController healer = With("tend_heal");
@@ -128,7 +128,7 @@ public class CampJobsTests
 	public void BuildPlacesPropsWhereTappedAndUnlocksByStock()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			HumanController crafter = With("build_tent");
 			gm.AddToMaterials(ResourceMaterial.wood, 7);
@@ -158,9 +158,9 @@ public class CampJobsTests
 			Player.RunSeconds(1);
 			Assert.Equal(Color.gray, Shown("build_flint").GetComponent<SpriteRenderer>().color);
 			Game.Tap("Build");
-			Popped("");
+			Game.Popups();
 			gm.AddToMaterials(ResourceMaterial.flint, 10);
-			Assert.True(Popped("unlocked the flint knapping area"));
+			Assert.Contains("unlocked the flint knapping area", Game.Popups());
 			Player.RunSeconds(1);
 			Game.Tap("Build");
 			Player.RunSeconds(1);
@@ -173,7 +173,7 @@ public class CampJobsTests
 	public void CraftAtTheKnappingAreaMakesASpear()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			HumanController crafter = With("craft_spear");
 			gm.AddToMaterials(ResourceMaterial.wood, 3);
@@ -199,7 +199,7 @@ public class CampJobsTests
 	public void CraftAtTheSewingAreaMakesClothing()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			HumanController crafter = With("craft_clothing");
 			gm.AddToMaterials(ResourceMaterial.wood, 3);
@@ -227,7 +227,7 @@ public class CampJobsTests
 	public void FireGoesLowWithoutFuelAndTendingRestartsIt()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			gm.AddToMaterials(ResourceMaterial.wood, 3);
 			gm.AddToMaterials(ResourceMaterial.fuel, 2);
@@ -242,7 +242,7 @@ public class CampJobsTests
 			gm.gameTimeFactor = 52;
 			Assert.Equal(FireState.Fire_Low, fire.GetFireState());
 			Assert.Equal(0, gm.GetMaterialsTotal(ResourceMaterial.fuel));
-			Assert.True(Popped("The fire is getting low and needs tending!"));
+			Assert.Contains("The fire is getting low and needs tending!", Game.Popups());
 			Assert.Equal(1, PlayerPrefs.GetInt("first_low_fire_trigger"));
 
 			gm.AddToMaterials(ResourceMaterial.fuel, 2);
@@ -261,14 +261,14 @@ public class CampJobsTests
 	public void TendingThatCannotReachTheFireLeavesItStanding()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			gm.AddToMaterials(ResourceMaterial.wood, 3);
 			Build("build_campfire", With("build_campfire"), new Vector3(2, 0.45f, 0));
 			Player.RunSeconds(30);
 			GameObject fire = gm.FindPropType(PropsType.prop_fire);
 			fire.GetComponent<Campfire>().FireGoesLow();
-			Popped("");
+			Game.Popups();
 			gm.AddToMaterials(ResourceMaterial.fuel, 2);
 			Game.Tap("Tend Fire");
 			Player.RunFrames(2);
@@ -288,7 +288,7 @@ public class CampJobsTests
 	public void CookingFromTheTendMenuTurnsRawMeatIntoPreservedFood()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			HumanController crafter = With("build_cook");
 			gm.AddToMaterials(ResourceMaterial.wood, 5);
@@ -315,13 +315,13 @@ public class CampJobsTests
 	public void DeconstructTakesDownAPropAndReturnsItsMaterials()
 	{
 		using (Game game = new Game()) {
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager.instance.AddToMaterials(ResourceMaterial.wood, 3);
 			Build("build_campfire", With("build_campfire"), new Vector3(3, -2, 0));
 			Player.RunSeconds(30);
 			Player.Quit();
 
-			Start(game);
+			game.Start("tundra_c2", 5);
 			GameManager gm = GameManager.instance;
 			GameObject fire = gm.FindPropType(PropsType.prop_fire);
 			Assert.Equal(0, gm.GetMaterialsTotal(ResourceMaterial.wood));
@@ -336,26 +336,6 @@ public class CampJobsTests
 			Assert.Empty(gm.gameProps);
 			Assert.Equal(3, gm.GetMaterialsTotal(ResourceMaterial.wood));
 		}
-	}
-
-	// Closes the popups on screen, one after another; true when one of them showed the text.
-	static bool Popped(string text)
-	{
-		bool seen = false;
-		while (GameManager.instance.InfoPopupDisplaying()) {
-			seen = seen || Game.Shows(text);
-			Game.Tap("OK");
-			Player.RunFrames(2);
-		}
-		return seen;
-	}
-
-	// A new game whose chance is the same each run.
-	static void Start(Game game)
-	{
-		game.Start("tundra_c2", delegate {
-			Random.seed = 5;
-		});
 	}
 
 	static void Build(string command, HumanController who, Vector3 site)
@@ -380,12 +360,7 @@ public class CampJobsTests
 	static HumanController With(string skill)
 	{
 		SkillData s = Resources.Load<SkillData>("SkillData/" + skill);
-		foreach (HumanController h in GameManager.instance.humanControllers) {
-			if (h.myHumanInfo.HasSkill(s, 1)) {
-				return h;
-			}
-		}
-		return null;
+		return Game.FirstHuman(h => h.myHumanInfo.HasSkill(s, 1));
 	}
 
 	// Opens the category and taps its command (the menu's, not a prop's).
@@ -408,11 +383,6 @@ public class CampJobsTests
 	// The open (tappable) command button of the skill in the menu, or on a resource; or null.
 	static CommandButton Shown(string skill, ResourceInfo on = null)
 	{
-		foreach (CommandButton b in Object.FindObjectsOfType<CommandButton>()) {
-			if (b.mySkill && b.mySkill.name == skill && b.myResourceInfo == on && b.gameObject.collider2D.enabled) {
-				return b;
-			}
-		}
-		return null;
+		return Game.First<CommandButton>(b => b.mySkill && b.mySkill.name == skill && b.myResourceInfo == on && b.gameObject.collider2D.enabled);
 	}
 }

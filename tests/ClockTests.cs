@@ -25,15 +25,11 @@ public class ClockTests
 	public void PastHour24TheDayTurnsOverAtMidnight()
 	{
 		using (Game game = new Game()) {
-			// a saved clock late in the day, and a game speed of an hour a frame
-			game.Start("tundra_c2", delegate {
-				PlayerPrefs.SetInt("CurrentDay", 61);
-				PlayerPrefs.SetInt("CurrentHour", 20);
-				PlayerPrefs.SetFloat("GameSpeed", 200000);
-			});
+			// a saved clock late in the day, and a game speed of an hour a frame (no seed: -1)
+			game.Start("tundra_c2", -1, 61, 20, 200000);
 			Assert.Equal(61, GameManager.instance.GetCurrentGameDay());
 			// the midnight update heals the hurt by one
-			HumanInfo hurt = ((HumanController)GameManager.instance.humanControllers[0]).myHumanInfo;
+			HumanInfo hurt = Game.Member(0);
 			hurt.health = 50;
 
 			Player.RunFrames(5);

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Body = LocalStrings.PopupMainBodyStrings;
 
 /// <summary>
 /// Plays the example's levels as the player would, in a fresh temp data folder per game.
@@ -25,6 +26,23 @@ public sealed class Game : IDisposable
 		Player.RunFrames(2);
 	}
 
+	// Start with Random.seed fixed (if seed >= 0), the saved clock at day and hour (if day > 0) and GameSpeed (if speed > 0).
+	public void Start(string level, int seed, int day = 0, int hour = 0, float speed = 0)
+	{
+		Start(level, delegate {
+			if (seed >= 0) {
+				UnityEngine.Random.seed = seed;
+			}
+			if (day > 0) {
+				PlayerPrefs.SetInt("CurrentDay", day);
+				PlayerPrefs.SetInt("CurrentHour", hour);
+			}
+			if (speed > 0) {
+				PlayerPrefs.SetFloat("GameSpeed", speed);
+			}
+		});
+	}
+
 	/// <summary>
 	/// Taps what the player would tap by that name or label (see the example's tap command).
 	/// </summary>
@@ -46,6 +64,100 @@ public sealed class Game : IDisposable
 			}
 		}
 		return false;
+	}
+
+	// Shows for a popup's body text.
+	public static bool Shows(Body text)
+	{
+		return Shows(Text(text));
+	}
+
+	// A popup's body text in the current language.
+	public static string Text(Body id)
+	{
+		return LocalStrings.GetPopupMainBodyStringForCurrentLanguage(id);
+	}
+
+	// The screen's texts while the queued popups show, each closed with OK.
+	public static string Popups()
+	{
+		string seen = "";
+		while (Program.Find("OK") != null) {
+			seen += string.Join("\n", Program.Texts()) + "\n";
+			Tap("OK");
+			Player.RunFrames(1);
+		}
+		return seen;
+	}
+
+	// Runs the game step seconds at a time until done or seconds have passed; true when done.
+	public static bool RunUntil(Func<bool> done, float seconds, float step = 0.5f)
+	{
+		for (float t = 0; t < seconds && !done(); t += step) {
+			Player.RunSeconds(step);
+		}
+		return done();
+	}
+
+	// The first object of the kind in the level that matches, or null.
+	public static T First<T>(Func<T, bool> match) where T : UnityEngine.Object
+	{
+		foreach (T o in UnityEngine.Object.FindObjectsOfType<T>()) {
+			if (match(o)) {
+				return o;
+			}
+		}
+		return null;
+	}
+
+	// The tribe's member at index i.
+	public static HumanController Human(int i)
+	{
+		return (HumanController)GameManager.instance.humanControllers[i];
+	}
+
+	// The info of the tribe's member at index i.
+	public static HumanInfo Member(int i)
+	{
+		return Human(i).myHumanInfo;
+	}
+
+	// The first member of the tribe that matches, or null.
+	public static HumanController FirstHuman(Func<HumanController, bool> match)
+	{
+		foreach (HumanController h in GameManager.instance.humanControllers) {
+			if (match(h)) {
+				return h;
+			}
+		}
+		return null;
+	}
+
+	// Ticks the first member the open select panel offers.
+	public static HumanController PickFirst()
+	{
+		HumanSelectCell cell = First<HumanSelectCell>(c => c.humanToggle.interactable);
+		Xunit.Assert.True(cell != null, "no one to pick");
+		Xunit.Assert.True(Player.Tap(cell.humanToggle.gameObject));
+		return cell.myHuman;
+	}
+
+	// Taps the category (if given) and the command, a second each; with go, sends the first member offered and returns it.
+	public static HumanController Command(string category, string skill, bool go)
+	{
+		if (category != null) {
+			Tap(category);
+			Player.RunSeconds(1);
+		}
+		Tap(skill);
+		Player.RunSeconds(1);
+		if (!go) {
+			return null;
+		}
+		HumanController who = PickFirst();
+		Tap("Go");
+		Player.RunSeconds(1);
+		return who;
 	}
 
 	public void Dispose()

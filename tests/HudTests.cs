@@ -21,12 +21,7 @@ public class HudTests
 			Player.RunFrames(1);
 
 			// the first member offered to learn Gather Food
-			SkillEntryCell learn = null;
-			foreach (SkillEntryCell cell in Object.FindObjectsOfType<SkillEntryCell>()) {
-				if (learn == null && cell.buttonText.text == "Learn" && cell.mySkill.name == "gather_food") {
-					learn = cell;
-				}
-			}
+			SkillEntryCell learn = Game.First<SkillEntryCell>(c => c.buttonText.text == "Learn" && c.mySkill.name == "gather_food");
 			HumanInfo learner = learn.myHumanSkillsCell.myHumanInfo;
 			SkillData food = learn.mySkill;
 			Assert.True(Player.Tap(learn.gameObject));
@@ -82,10 +77,7 @@ public class HudTests
 	{
 		using (Game game = new Game()) {
 			// a game hour a second
-			game.Start("tundra_c2", delegate {
-				Random.seed = 4;
-				PlayerPrefs.SetFloat("GameSpeed", 3600);
-			});
+			game.Start("tundra_c2", 4, speed: 3600);
 			GameManager gm = GameManager.instance;
 			// a lit fire at camp, as a saved camp holds it, with fuel for it
 			Object.Instantiate(Resources.Load("ResourceInfo/SavedProps/fire"), new Vector3(0, -3, 0), Quaternion.identity);
@@ -149,12 +141,7 @@ public class HudTests
 
 	static InventoryCell Cell(InventoryCell[] cells, string item)
 	{
-		foreach (InventoryCell cell in cells) {
-			if (cell.gameObject.name == item) {
-				return cell;
-			}
-		}
-		return null;
+		return System.Array.Find(cells, c => c.gameObject.name == item);
 	}
 
 	// Job 19: in Lascaux the tribe starts inside the painted cave: the cave achievement's first
@@ -204,12 +191,7 @@ public class HudTests
 	{
 		using (Game game = new Game()) {
 			// the last hour of spring's last day, an hour a frame
-			game.Start("tundra_c2", delegate {
-				Random.seed = 11;
-				PlayerPrefs.SetInt("CurrentDay", 71);
-				PlayerPrefs.SetInt("CurrentHour", 24);
-				PlayerPrefs.SetFloat("GameSpeed", 200000);
-			});
+			game.Start("tundra_c2", 11, 71, 24, 200000);
 			GameManager.instance.gameTimeFactor = 52;
 			Assert.Equal(GameSeason.Summer, GameManager.instance.GetCurrentSeason());
 
@@ -222,9 +204,9 @@ public class HudTests
 			}
 			Assert.InRange(shown.Count, 2, 9);
 			// the first summer's popup, then the season's
-			int first = shown.IndexOf(LocalStrings.GetPopupMainBodyStringForCurrentLanguage(LocalStrings.PopupMainBodyStrings.info_first_summer));
+			int first = shown.IndexOf(Game.Text(LocalStrings.PopupMainBodyStrings.info_first_summer));
 			Assert.True(first >= 0);
-			Assert.Equal(LocalStrings.GetPopupMainBodyStringForCurrentLanguage(LocalStrings.PopupMainBodyStrings.info_summer_season), shown[first + 1]);
+			Assert.Equal(Game.Text(LocalStrings.PopupMainBodyStrings.info_summer_season), shown[first + 1]);
 
 			Text tip = Object.FindObjectOfType<RandomTipsController>().tipText;
 			HashSet<string> tips = new HashSet<string>();
@@ -244,11 +226,8 @@ public class HudTests
 	public void GaugesFollowStocksGodModeStopsDamageDebugSpawnAddsAMember()
 	{
 		using (Game game = new Game()) {
-			// two game hours before the midnight of a week's end
-			game.Start("tundra_c2", delegate {
-				PlayerPrefs.SetInt("CurrentDay", 62);
-				PlayerPrefs.SetInt("CurrentHour", 22);
-			});
+			// two game hours before the midnight of a week's end (no seed: -1)
+			game.Start("tundra_c2", -1, 62, 22);
 			GameManager gm = GameManager.instance;
 			HudManager hud = Object.FindObjectOfType<HudManager>();
 			Assert.Equal("gauge_0", Gauge(hud.perishableFoodTracker));
@@ -275,7 +254,7 @@ public class HudTests
 			Assert.True(gm.GetGodMode());
 			Assert.True(Game.Shows("God Mode\nOn"));
 			// a diseased member goes through the week's end unhurt
-			HumanInfo sick = ((HumanController)gm.humanControllers[0]).myHumanInfo;
+			HumanInfo sick = Game.Member(0);
 			sick.diseased = true;
 			gm.gameTimeFactor = 200000;
 			Player.RunFrames(3);
@@ -288,7 +267,7 @@ public class HudTests
 
 			Game.Tap("Debug Spawn");
 			Assert.Equal(5, gm.humanControllers.Count);
-			HumanController added = (HumanController)gm.humanControllers[4];
+			HumanController added = Game.Human(4);
 			Assert.InRange(added.transform.position.x, -1, 1);
 		}
 	}

@@ -11,7 +11,7 @@ public class HuntingTests
 	public void ScoutSightsPreyAndTheAttackKillsItWithWeaponsWearing()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 2; });
+			game.Start("tundra_c2", 2);
 			GameManager gm = GameManager.instance;
 			HumanController hunter = Hunter();
 			// he carries a spear, as an earlier ambush left him; the next throw wears one out
@@ -19,16 +19,13 @@ public class HuntingTests
 			gm.AddToProducts(ProductsType.spear, 5);
 			gm.spearUses = gm.spearUsesMax - 1;
 
-			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
-			Game.Tap("Prey Sighted");
-			Player.RunSeconds(1);
+			Sight();
 			Assert.True(Game.Shows("Keep Searching"), "no hunting choice panel");
 			Assert.True(Camera.main.transform.position.x > 13, "the camera stayed at camp");
 
 			Game.Tap("Attack");
-			Assert.True(RunUntil(() => Carcass() != null, 60), "nothing killed");
-			Assert.True(RunUntil(() => hunter.HumanCanDoNewTask(), 120), "the hunt did not end");
+			Assert.True(Game.RunUntil(() => Carcass() != null, 60), "nothing killed");
+			Assert.True(Game.RunUntil(() => hunter.HumanCanDoNewTask(), 120), "the hunt did not end");
 			Assert.Equal(4, gm.products[(int)ProductsType.spear]);
 			// a spear kills a reindeer, and the spears thrown chest high hit: at most one missed
 			int kills = gm.achievementData[(int)LocalStrings.AchievementID.ACH_animalsKilled];
@@ -41,20 +38,17 @@ public class HuntingTests
 	public void KeepSearchingPassesThePreyByAndCancelBringsTheHunterBack()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 2; });
+			game.Start("tundra_c2", 2);
 			HumanController hunter = Hunter();
 			Vector3 home = hunter.transform.position;
 
-			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
-			Game.Tap("Prey Sighted");
-			Player.RunSeconds(1);
+			Sight();
 			Game.Tap("Cancel");
-			Assert.True(RunUntil(() => hunter.myState == HumanState.idle, 60), "the hunter did not come back");
+			Assert.True(Game.RunUntil(() => hunter.myState == HumanState.idle, 60), "the hunter did not come back");
 			Assert.True(Vector3.Distance(home, hunter.transform.position) < 1, "the hunter stayed out");
 
 			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted again");
+			Assert.True(Game.RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted again");
 			AnimalController prey = hunter.myAnimalTarget;
 			Game.Tap("Prey Sighted");
 			Player.RunSeconds(1);
@@ -69,7 +63,7 @@ public class HuntingTests
 	public void AmbushHuntersTakeTheirSpotsThenAttack()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 2; });
+			game.Start("tundra_c2", 2);
 			GameManager gm = GameManager.instance;
 			HumanController hunter = Hunter();
 			// he still holds a spear thrower the tribe has none of; the stock has one spear, one use from wearing out
@@ -77,10 +71,7 @@ public class HuntingTests
 			gm.AddToProducts(ProductsType.spear, 1);
 			gm.spearUses = gm.spearUsesMax - 1;
 
-			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
-			Game.Tap("Prey Sighted");
-			Player.RunSeconds(1);
+			Sight();
 			Game.Tap("Ambush");
 			Player.RunSeconds(0.5f);
 			Assert.True(gm.IsPaused());
@@ -100,11 +91,11 @@ public class HuntingTests
 			Game.Tap("Go");
 			Assert.False(gm.IsPaused());
 
-			Assert.True(RunUntil(() => hunter.myState == HumanState.huntingAmbush && hunter.IsCrouched(), 5), "no crouching walk");
-			Assert.True(RunUntil(() => hunter.myState != HumanState.huntingAmbush, 20), "never in place");
+			Assert.True(Game.RunUntil(() => hunter.myState == HumanState.huntingAmbush && hunter.IsCrouched(), 5), "no crouching walk");
+			Assert.True(Game.RunUntil(() => hunter.myState != HumanState.huntingAmbush, 20), "never in place");
 			Assert.True(hunter.IsHumanHunting(), "he left the hunt");
 			Assert.True(Vector3.Distance(spot, hunter.transform.position) < 0.5f, "not at his spot");
-			Assert.True(RunUntil(() => Carcass() != null, 60), "nothing killed");
+			Assert.True(Game.RunUntil(() => Carcass() != null, 60), "nothing killed");
 			Assert.Equal(0, gm.products[(int)ProductsType.spear]);
 		}
 	}
@@ -113,46 +104,43 @@ public class HuntingTests
 	public void ButcheringACarcassAndFishingAtTheRiver()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 2; });
+			game.Start("tundra_c2", 2);
 			GameManager gm = GameManager.instance;
 			HumanController hunter = Hunter();
 
-			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
-			Game.Tap("Prey Sighted");
-			Player.RunSeconds(1);
+			Sight();
 			Game.Tap("Attack");
-			Assert.True(RunUntil(() => Carcass() != null && hunter.HumanCanDoNewTask(), 90), "nothing killed");
+			Assert.True(Game.RunUntil(() => Carcass() != null && hunter.HumanCanDoNewTask(), 90), "nothing killed");
 			AnimalController dead = Carcass();
 			ResourceInfo carcass = dead.GetCarcassResource();
-			CloseInfoPopups();
+			Game.Popups();
 			Assert.True(Player.Tap(carcass.gameObject));
 			Player.RunSeconds(0.5f);
 			Game.Tap("Animal Butchering");
 			Player.RunSeconds(0.5f);
 			Game.Tap(hunter.myHumanInfo.Name);
 			Game.Tap("Go");
-			Assert.True(RunUntil(() => carcass == null, 90), "the carcass is still there");
+			Assert.True(Game.RunUntil(() => carcass == null, 90), "the carcass is still there");
 			Assert.True(dead == null, "the dead animal is still there");
 			Assert.Equal(40, gm.materials[(int)ResourceMaterial.perishable]);
 			Assert.Equal(4, gm.materials[(int)ResourceMaterial.hide]);
 			Assert.Equal(3, gm.materials[(int)ResourceMaterial.bone]);
 
 			gm.AddToProducts(ProductsType.seine, 1);
-			Assert.True(RunUntil(() => hunter.HumanCanDoNewTask(), 60), "the butcher did not come back");
+			Assert.True(Game.RunUntil(() => hunter.HumanCanDoNewTask(), 60), "the butcher did not come back");
 			Game.Tap("Hunt");
 			Player.RunSeconds(1);
 			Game.Tap("Fishing");
 			Player.RunSeconds(0.5f);
 			Game.Tap(hunter.myHumanInfo.Name);
 			Game.Tap("Go");
-			Assert.True(RunUntil(() => gm.materials[(int)ResourceMaterial.fish] > 0, 60), "no catch");
+			Assert.True(Game.RunUntil(() => gm.materials[(int)ResourceMaterial.fish] > 0, 60), "no catch");
 			Assert.Equal(5, gm.materials[(int)ResourceMaterial.fish]);
 			Assert.Equal(5, gm.achievementData[(int)LocalStrings.AchievementID.ACH_catchFish]);
 			// the river has fish again a couple of game hours later
 			Assert.Null(Fish());
 			gm.gameTimeFactor = 3600;
-			Assert.True(RunUntil(() => Fish() != null, 5), "the river stays empty");
+			Assert.True(Game.RunUntil(() => Fish() != null, 5), "the river stays empty");
 		}
 	}
 
@@ -160,7 +148,7 @@ public class HuntingTests
 	public void HerdSpawnsMigratesFleesAndAnUnbutcheredCarcassRots()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 2; });
+			game.Start("tundra_c2", 2);
 			GameManager gm = GameManager.instance;
 			AnimalSpawner spawner = GameObject.Find("ReindeerSpawner").GetComponent<AnimalSpawner>();
 			Assert.Equal(4, spawner.GetAnimalCount());
@@ -168,27 +156,24 @@ public class HuntingTests
 
 			AnimalController leader = gm.animalControllers[0] as AnimalController;
 			AnimalPathNode first = leader.myCurrentPathNode;
-			Assert.True(RunUntil(() => leader.myCurrentPathNode != first, 60), "the herd did not migrate");
+			Assert.True(Game.RunUntil(() => leader.myCurrentPathNode != first, 60), "the herd did not migrate");
 
-			Scout("Right");
-			Assert.True(RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
-			Game.Tap("Prey Sighted");
-			Player.RunSeconds(1);
+			Sight();
 			Game.Tap("Attack");
 			bool fled = false;
-			Assert.True(RunUntil(() => { fled |= AnyAnimalIn(AnimalState.flee); return Carcass() != null; }, 60), "nothing killed");
+			Assert.True(Game.RunUntil(() => { fled |= Game.First<AnimalController>(a => a.myState == AnimalState.flee) != null; return Carcass() != null; }, 60), "nothing killed");
 			Assert.True(fled, "no animal fled from the hunter");
 
 			AnimalController dead = Carcass();
 			ResourceInfo carcass = dead.GetCarcassResource();
 			// its butcher command shows when it is tapped
-			CloseInfoPopups();
+			Game.Popups();
 			Assert.True(Player.Tap(carcass.gameObject));
 			Player.RunSeconds(0.5f);
 			Assert.NotNull(Program.Find("Animal Butchering"));
 			// three game days and nobody butchers it
 			gm.gameTimeFactor = 36000;
-			Assert.True(RunUntil(() => carcass == null, 15), "the carcass did not rot");
+			Assert.True(Game.RunUntil(() => carcass == null, 15), "the carcass did not rot");
 			Assert.True(dead == null, "the dead animal is still there");
 			Assert.Equal(1, PlayerPrefs.GetInt("first_animal_rotted"));
 		}
@@ -198,16 +183,16 @@ public class HuntingTests
 	public void HyenaArrivesAfterADayAndBitesAHumanNearby()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", () => { UnityEngine.Random.seed = 1; PlayerPrefs.SetFloat("GameSpeed", 3600); });
+			game.Start("tundra_c2", 1, speed: 3600);
 			Assert.Null(Hyena());
-			Assert.True(RunUntil(() => Hyena() != null, 30), "no hyena after a day");
+			Assert.True(Game.RunUntil(() => Hyena() != null, 30), "no hyena after a day");
 			GameManager.instance.gameTimeFactor = 52;
 
 			Scout("Left");
 			// a bite takes 10 to 15
 			HumanController bitten = null;
-			Assert.True(RunUntil(() => (bitten = Bitten()) != null, 120), "the hyena never hurt anyone");
-			Assert.True(RunUntil(() => bitten.myState == HumanState.flee, 3), "the bitten one did not flee");
+			Assert.True(Game.RunUntil(() => (bitten = Game.FirstHuman(h => h.myHumanInfo.health <= 90)) != null, 120), "the hyena never hurt anyone");
+			Assert.True(Game.RunUntil(() => bitten.myState == HumanState.flee, 3), "the bitten one did not flee");
 		}
 	}
 
@@ -216,14 +201,14 @@ public class HuntingTests
 	{
 		using (Game game = new Game()) {
 			// a13_lascaux's hyenas come in right by the edge, after two days
-			game.Start("a13_lascaux", () => { UnityEngine.Random.seed = 1; PlayerPrefs.SetFloat("GameSpeed", 3600); });
-			Assert.True(RunUntil(() => Hyena() != null, 60), "no hyena after two days");
+			game.Start("a13_lascaux", 1, speed: 3600);
+			Assert.True(Game.RunUntil(() => Hyena() != null, 60), "no hyena after two days");
 			GameManager.instance.gameTimeFactor = 52;
 			AnimalController hyena = Hyena();
 			Vector3 arrived = hyena.transform.position;
 
 			float stuck = 0, longest = 0, farthest = 0;
-			RunUntil(() => {
+			Game.RunUntil(() => {
 				stuck = hyena.myState == AnimalState.wander && hyena.myPathState == PathingState.waitingForPath ? stuck + 0.5f : 0;
 				longest = Math.Max(longest, stuck);
 				farthest = Math.Max(farthest, Vector3.Distance(arrived, hyena.transform.position));
@@ -238,12 +223,7 @@ public class HuntingTests
 
 	static HumanController Hunter()
 	{
-		foreach (HumanController human in GameManager.instance.humanControllers) {
-			if (human.myHumanInfo.HasWeaponSkill()) {
-				return human;
-			}
-		}
-		return null;
+		return Game.FirstHuman(h => h.myHumanInfo.HasWeaponSkill());
 	}
 
 	// Hunt, scout, pick the hunter and send him left or right.
@@ -257,12 +237,13 @@ public class HuntingTests
 		Game.Tap(side);
 	}
 
-	static void CloseInfoPopups()
+	// Scouts right until prey is sighted, then opens the hunting choice.
+	static void Sight()
 	{
-		while (Program.Find("OK") != null) {
-			Game.Tap("OK");
-			Player.RunSeconds(0.5f);
-		}
+		Scout("Right");
+		Assert.True(Game.RunUntil(() => Game.Shows("Prey Sighted"), 40), "no prey sighted");
+		Game.Tap("Prey Sighted");
+		Player.RunSeconds(1);
 	}
 
 	static Vector2 ToScreen(Vector3 world)
@@ -271,61 +252,18 @@ public class HuntingTests
 		return new Vector2(p.x, p.y);
 	}
 
-	static bool RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.5f) {
-			Player.RunSeconds(0.5f);
-		}
-		return done();
-	}
-
 	static AnimalController Carcass()
 	{
-		foreach (AnimalController animal in Object.FindObjectsOfType<AnimalController>()) {
-			if (animal.GetCarcassResource() != null) {
-				return animal;
-			}
-		}
-		return null;
-	}
-
-	static HumanController Bitten()
-	{
-		foreach (HumanController human in GameManager.instance.humanControllers) {
-			if (human.myHumanInfo.health <= 90) {
-				return human;
-			}
-		}
-		return null;
+		return Game.First<AnimalController>(a => a.GetCarcassResource() != null);
 	}
 
 	static ResourceInfo Fish()
 	{
-		foreach (ResourceInfo resource in Object.FindObjectsOfType<ResourceInfo>()) {
-			if (resource.IsTypeOfResourceMaterial(ResourceMaterial.fish)) {
-				return resource;
-			}
-		}
-		return null;
+		return Game.First<ResourceInfo>(r => r.IsTypeOfResourceMaterial(ResourceMaterial.fish));
 	}
 
 	static AnimalController Hyena()
 	{
-		foreach (AnimalController animal in Object.FindObjectsOfType<AnimalController>()) {
-			if (animal.dangerousAnimal) {
-				return animal;
-			}
-		}
-		return null;
-	}
-
-	static bool AnyAnimalIn(AnimalState state)
-	{
-		foreach (AnimalController animal in Object.FindObjectsOfType<AnimalController>()) {
-			if (animal.myState == state) {
-				return true;
-			}
-		}
-		return false;
+		return Game.First<AnimalController>(a => a.dangerousAnimal);
 	}
 }

@@ -12,43 +12,34 @@ public class TribeNeedsTests
 	public void HealingBedHealsTheMemberMostInNeed()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", delegate { Random.seed = 10; });
+			game.Start("tundra_c2", 10);
 			GameManager gm = GameManager.instance;
 			// 20 medicine unlock the bed; 2 more for the remedy
 			gm.AddToMaterials(ResourceMaterial.medicine, 22);
 			gm.AddToMaterials(ResourceMaterial.wood, 3);
 			gm.AddToMaterials(ResourceMaterial.leather, 2);
-			Popups();
+			Game.Popups();
 			Build("build_healing", new Vector2(700, 250));
 			GameObject bed = gm.FindPropType(PropsType.prop_healing_bed);
 			Assert.NotNull(bed);
 
 			// with nobody to heal, a popup says so and the remedy is not taken (the bed's commands
 			// show once it is built)
-			Game.Tap("tend_heal");
-			Player.RunSeconds(1);
-			PickFirst();
-			Game.Tap("Go");
-			Player.RunSeconds(1);
-			Assert.Contains(Text(Body.info_no_wounded), Popups());
+			Game.Command(null, "tend_heal", true);
+			Assert.Contains(Game.Text(Body.info_no_wounded), Game.Popups());
 			Assert.Equal(22, gm.GetMaterialsTotal(ResourceMaterial.medicine));
 
-			HumanInfo scratched = Member(0);
-			HumanInfo sick = Member(2);
+			HumanInfo scratched = Game.Member(0);
+			HumanInfo sick = Game.Member(2);
 			scratched.health = 90;
 			sick.health = 60;
 			sick.diseased = true;
-			Game.Tap(bed.name);
-			Player.RunSeconds(1);
-			Game.Tap("tend_heal");
-			Player.RunSeconds(1);
-			HumanController healer = PickFirst();
-			Game.Tap("Go");
-			Player.RunSeconds(30);
+			HumanController healer = Game.Command(bed.name, "tend_heal", true);
+			Player.RunSeconds(29);
 			Assert.Equal(HumanState.tendingHealing, healer.myState);
-			Assert.Equal(HumanState.receivingHealing, Human(2).myState);
+			Assert.Equal(HumanState.receivingHealing, Game.Human(2).myState);
 			Assert.True(Vector2.Distance(healer.transform.position, bed.transform.position) < 1);
-			Assert.True(Vector2.Distance(Human(2).transform.position, bed.transform.position) < 1);
+			Assert.True(Vector2.Distance(Game.Human(2).transform.position, bed.transform.position) < 1);
 			Player.RunSeconds(50);
 
 			Assert.Equal(100, sick.health);
@@ -66,25 +57,21 @@ public class TribeNeedsTests
 	public void BabiesAreBornOneCarriedUntilFourTheOtherLeftToDie()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", delegate {
-				Random.seed = 10;
-				PlayerPrefs.SetInt("CurrentDay", 62);
-				PlayerPrefs.SetInt("CurrentHour", 22);
-			});
+			game.Start("tundra_c2", 10, 62, 22);
 			GameManager gm = GameManager.instance;
 			gm.AddToMaterials(ResourceMaterial.wood, 4);
 			gm.AddToMaterials(ResourceMaterial.leather, 4);
 			gm.AddToMaterials(ResourceMaterial.food_preserved, 50);
 			Build("build_tent", new Vector2(640, 250));
 			Assert.NotNull(gm.FindPropType(PropsType.prop_tent));
-			Member(1).birthDay = 63;
-			Member(3).birthDay = 63;
+			Game.Member(1).birthDay = 63;
+			Game.Member(3).birthDay = 63;
 			int tribe = gm.humanControllers.Count;
 
 			RunToDay(63);
-			string popups = Popups();
-			Assert.Contains(Member(1).Name + Text(Body.info_new_baby), popups);
-			Assert.Contains(Member(3).Name + Text(Body.info_new_baby), popups);
+			string popups = Game.Popups();
+			Assert.Contains(Game.Member(1).Name + Game.Text(Body.info_new_baby), popups);
+			Assert.Contains(Game.Member(3).Name + Game.Text(Body.info_new_baby), popups);
 			List<ResourceInfo> babies = new List<ResourceInfo>();
 			foreach (ResourceInfo r in Object.FindObjectsOfType<ResourceInfo>()) {
 				if (r.IsTypeOfResourceMaterial(ResourceMaterial.baby)) {
@@ -95,16 +82,13 @@ public class TribeNeedsTests
 
 			Player.Tap(babies[0].gameObject);
 			Player.RunSeconds(1);
-			Game.Tap("tend_childcare");
-			Player.RunSeconds(1);
-			HumanController carer = PickFirst();
-			Game.Tap("Go");
-			Player.RunSeconds(30);
+			HumanController carer = Game.Command(null, "tend_childcare", true);
+			Player.RunSeconds(29);
 
 			Assert.True(babies[0] == null);
 			Assert.True(carer.myHumanInfo.carryingChild);
 			Assert.Equal(tribe + 1, gm.humanControllers.Count);
-			HumanController child = Human(tribe);
+			HumanController child = Game.Human(tribe);
 			Assert.Equal(carer.myHumanInfo.carriedChildName, child.myHumanInfo.Name);
 			Assert.True(child.isBaby);
 			Player.RunSeconds(10);
@@ -116,7 +100,7 @@ public class TribeNeedsTests
 			RunToDay(65);
 			Assert.True(babies[1] == null);
 			// once: the text splits the popups in two
-			Assert.Equal(2, Popups().Split(Text(Body.warning_baby_died_nopickup)).Length);
+			Assert.Equal(2, Game.Popups().Split(Game.Text(Body.warning_baby_died_nopickup)).Length);
 
 			// quit and play on: the baby is still carried, three years old, a day before its birthday
 			string carerName = carer.myHumanInfo.Name;
@@ -152,12 +136,7 @@ public class TribeNeedsTests
 	public void TheWeeklyMealEatsInOrderThenStocksSpoil()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", delegate {
-				Random.seed = 10;
-				PlayerPrefs.SetInt("CurrentDay", 62);
-				PlayerPrefs.SetInt("CurrentHour", 22);
-				PlayerPrefs.SetFloat("GameSpeed", 200000);
-			});
+			game.Start("tundra_c2", 10, 62, 22, 200000);
 			GameManager gm = GameManager.instance;
 			gm.RawFoodDiseaseChance = 1;
 			gm.AddToMaterials(ResourceMaterial.food_preserved, 5);
@@ -176,9 +155,9 @@ public class TribeNeedsTests
 			Assert.Equal(new[] { true, true, true, false }, Flags(h => h.ateRawFood));
 			Assert.Equal(new[] { true, false, false, false }, Flags(h => h.diseased));
 			Assert.Equal(new[] { false, false, false, false }, Flags(h => h.starving));
-			string popups = Popups();
-			Assert.Contains(Text(Body.warning_eating_raw_food), popups);
-			Assert.Contains(Member(0).Name + Text(Body.warning_diseased_tribe_member_food), popups);
+			string popups = Game.Popups();
+			Assert.Contains(Game.Text(Body.warning_eating_raw_food), popups);
+			Assert.Contains(Game.Member(0).Name + Game.Text(Body.warning_diseased_tribe_member_food), popups);
 		}
 	}
 
@@ -189,23 +168,18 @@ public class TribeNeedsTests
 	public void HungerColdAndExposureDamageAndKill()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", delegate {
-				Random.seed = 10;
-				PlayerPrefs.SetInt("CurrentDay", 62);
-				PlayerPrefs.SetInt("CurrentHour", 22);
-				PlayerPrefs.SetFloat("GameSpeed", 200000);
-			});
+			game.Start("tundra_c2", 10, 62, 22, 200000);
 			GameManager gm = GameManager.instance;
 			gm.RawFoodDiseaseChance = 0;
 			gm.LowShelterdDiseaseChance = 1;
-			HumanController weakest = (HumanController)gm.humanControllers[0];
+			HumanController weakest = Game.Human(0);
 			weakest.myHumanInfo.health = 5;
 
 			RunToDay(63);
-			string popups = Popups();
-			Assert.Contains(Text(Body.warning_going_to_freeze), popups);
-			Assert.Contains(Text(Body.warning_starving), popups);
-			Assert.Contains(weakest.myHumanInfo.Name + Text(Body.warning_diseased_tribe_member_shelter), popups);
+			string popups = Game.Popups();
+			Assert.Contains(Game.Text(Body.warning_going_to_freeze), popups);
+			Assert.Contains(Game.Text(Body.warning_starving), popups);
+			Assert.Contains(weakest.myHumanInfo.Name + Game.Text(Body.warning_diseased_tribe_member_shelter), popups);
 			Assert.Equal(new[] { true, true, true, true }, Flags(h => h.starving));
 			Assert.Equal(new[] { false, false, false, false }, Flags(h => h.freezing));
 			Assert.Equal(new[] { true, false, false, false }, Flags(h => h.diseased));
@@ -213,9 +187,9 @@ public class TribeNeedsTests
 			RunToDay(66);
 			// starving 2 and diseased 3 take the weakest's last 5
 			Assert.True(weakest.IsDead);
-			popups = Popups();
+			popups = Game.Popups();
 			Assert.Contains(weakest.myHumanInfo.Name + " died.", popups);
-			Assert.Contains(Text(Body.warning_need_fire), popups);
+			Assert.Contains(Game.Text(Body.warning_need_fire), popups);
 			Assert.Equal(new[] { 98, 98, 98 }, Health(1));
 			Assert.Equal(new[] { false, true, true, true }, Flags(h => h.freezing));
 			Assert.Contains(weakest, gm.humanControllers.ToArray());
@@ -232,14 +206,6 @@ public class TribeNeedsTests
 
 	// ---- helpers
 
-	static HumanController Human(int i) {
-		return (HumanController)GameManager.instance.humanControllers[i];
-	}
-
-	static HumanInfo Member(int i) {
-		return Human(i).myHumanInfo;
-	}
-
 	static bool[] Flags(System.Func<HumanInfo, bool> flag) {
 		List<bool> flags = new List<bool>();
 		foreach (HumanController h in GameManager.instance.humanControllers) {
@@ -251,13 +217,9 @@ public class TribeNeedsTests
 	static int[] Health(int from) {
 		List<int> health = new List<int>();
 		for (int i = from; i < GameManager.instance.humanControllers.Count; i++) {
-			health.Add(Member(i).health);
+			health.Add(Game.Member(i).health);
 		}
 		return health.ToArray();
-	}
-
-	static string Text(Body id) {
-		return LocalStrings.GetPopupMainBodyStringForCurrentLanguage(id);
 	}
 
 	static void RunToDay(int day) {
@@ -267,38 +229,9 @@ public class TribeNeedsTests
 		Player.RunFrames(1);
 	}
 
-	// The screen's texts while the queued popups show, each closed with OK.
-	static string Popups() {
-		string seen = "";
-		while (Program.Find("OK") != null) {
-			seen += string.Join("\n", Program.Texts()) + "\n";
-			Game.Tap("OK");
-			Player.RunFrames(1);
-		}
-		return seen;
-	}
-
-	// Ticks the first member the open select panel offers.
-	static HumanController PickFirst() {
-		foreach (HumanSelectCell cell in Object.FindObjectsOfType<HumanSelectCell>()) {
-			if (cell.humanToggle.interactable) {
-				Assert.True(Player.Tap(cell.humanToggle.gameObject));
-				return cell.myHuman;
-			}
-		}
-		Assert.Fail("no one to pick");
-		return null;
-	}
-
 	// Builds a prop as the player does: build menu, the prop's command, a builder, the place.
 	static void Build(string command, Vector2 place) {
-		Game.Tap("Build");
-		Player.RunSeconds(1);
-		Game.Tap(command);
-		Player.RunSeconds(1);
-		PickFirst();
-		Game.Tap("Go");
-		Player.RunSeconds(1);
+		Game.Command("Build", command, true);
 		Player.Tap(place);
 		Player.RunSeconds(40);
 	}

@@ -83,11 +83,10 @@ public class WorldTests
 	public void TutorialLeadsStepByStepAndSkipLoadsTheFirstLevel()
 	{
 		using (Game game = new Game()) {
-			Random.seed = 4;
-			game.Start("tutorial");
+			game.Start("tutorial", 4);
 			GameManager gm = GameManager.instance;
 			Player.RunSeconds(2);
-			Assert.True(Shows(Body.tutorial_start));
+			Assert.True(Game.Shows(Body.tutorial_start));
 			Assert.Empty(Commands());
 			Ok(Body.tutorial_start_A);
 			Ok(Body.tutorial_build_menu);
@@ -96,15 +95,15 @@ public class WorldTests
 			// The build-menu step waits for the Build menu, not for the popup to close.
 			Game.Tap("OK");
 			Player.RunSeconds(2);
-			Assert.False(Shows(Body.tutorial_build_menu) || Shows(Body.tutorial_build_fire));
+			Assert.False(Game.Shows(Body.tutorial_build_menu) || Game.Shows(Body.tutorial_build_fire));
 			Game.Tap("Build");
 			Player.RunSeconds(2);
-			Assert.True(Shows(Body.tutorial_build_fire));
-			Command(null, "build_campfire", true);
+			Assert.True(Game.Shows(Body.tutorial_build_fire));
+			Game.Command(null, "build_campfire", true);
 			Player.TapWorld(new Vector3(3, -2, 0));
 			Player.RunSeconds(30);
-			Assert.True(Shows(Body.tutorial_build_tent));
-			Command("Build", "build_tent", true);
+			Assert.True(Game.Shows(Body.tutorial_build_tent));
+			Game.Command("Build", "build_tent", true);
 			Player.TapWorld(new Vector3(-3, -2, 0));
 			Player.RunSeconds(40);
 			// The tutorial's 7 wood and 4 leather build the fire and the tent.
@@ -112,17 +111,17 @@ public class WorldTests
 			Assert.Equal(0, gm.GetMaterialsTotal(ResourceMaterial.leather));
 
 			Ok(Body.tutorial_gather_food);
-			Command("Gather", "gather_food", true);
-			Assert.True(Shows(Body.tutorial_gather_fuel));
-			Command("Gather", "gather_fuel", true);
+			Game.Command("Gather", "gather_food", true);
+			Assert.True(Game.Shows(Body.tutorial_gather_fuel));
+			Game.Command("Gather", "gather_fuel", true);
 			Ok(Body.tutorial_hunt_start);
 			Ok(Body.tutorial_hunt_info);
 			// The sighting step waits for the hunters' notify button.
 			Scout();
-			Assert.True(Shows(Body.tutorial_hunt_prey));
+			Assert.True(Game.Shows(Body.tutorial_hunt_prey));
 			Game.Tap("HuntingNotifyButton");
 			Player.RunSeconds(2);
-			Assert.True(Shows(Body.tutorial_hunt_keepsearching));
+			Assert.True(Game.Shows(Body.tutorial_hunt_keepsearching));
 
 			Game.Tap("SkipTutorialButton");
 			Assert.True(Game.Shows("Loading"));
@@ -141,8 +140,7 @@ public class WorldTests
 	public void CameraSwipesZoomsCentresAndFollowsTheHunters()
 	{
 		using (Game game = new Game()) {
-			Random.seed = 4;
-			game.Start();
+			game.Start("tundra_c2", 4);
 			float view = 2 * 7.5f * 1280 / 720;
 			Swipe(1000, 300);
 			At(view);
@@ -176,7 +174,7 @@ public class WorldTests
 			Player.Pinch(false);
 			float camX = X();
 			Player.RunSeconds(20);
-			Assert.True(Hunter() != null);
+			Assert.True(Game.FirstHuman(h => h.IsHumanHunting()) != null);
 			Assert.Equal(camX, X());
 		}
 	}
@@ -187,19 +185,16 @@ public class WorldTests
 	public void MembersFindFlintTheWandererAndTheCave()
 	{
 		using (Game game = new Game()) {
-			Random.seed = 3;
-			game.Start();
+			game.Start("tundra_c2", 3);
 			GameManager gm = GameManager.instance;
-			Command("Gather", "gather_flint", true);
-			for (int i = 0; i < 40 && gm.humanControllers.Count < 5; i++) {
-				Player.RunSeconds(1);
-			}
+			Game.Command("Gather", "gather_flint", true);
+			Game.RunUntil(() => gm.humanControllers.Count >= 5, 40, 1);
 			Assert.Equal(5, gm.humanControllers.Count);
 			Assert.True(Game.Shows("Greetings"));
 			// The gatherer reaches the flint just after; its popup waits for this one to close.
 			Player.RunSeconds(5);
 			Game.Tap("OK");
-			Assert.True(Shows(Body.info_first_flint));
+			Assert.True(Game.Shows(Body.info_first_flint));
 			Assert.Equal(1, PlayerPrefs.GetInt("first_flint_trigger"));
 
 			Player.Quit();
@@ -212,14 +207,14 @@ public class WorldTests
 			game.Start("a13_lascaux");
 			Player.RunSeconds(1);
 			GameManager gm = GameManager.instance;
-			Assert.True(Shows(Body.discover_cave));
+			Assert.True(Game.Shows(Body.discover_cave));
 			Assert.Equal(1, gm.achievementData[(int)LocalStrings.AchievementID.ACH_cavesFound]);
 			GameObject caveIcon = Object.FindObjectOfType<HudManager>().caveBonusIcon;
 			Assert.False(caveIcon.activeSelf);
 
 			gm.AddToMaterials(ResourceMaterial.wood, 4);
 			gm.AddToMaterials(ResourceMaterial.leather, 4);
-			Command("Build", "build_tent", true);
+			Game.Command("Build", "build_tent", true);
 			Player.TapWorld(new Vector3(2, -3, 0));
 			Player.RunSeconds(40);
 			Assert.True(gm.levelCaveBonus);
@@ -238,17 +233,12 @@ public class WorldTests
 		return names;
 	}
 
-	static bool Shows(Body text)
-	{
-		return Game.Shows(LocalStrings.GetPopupMainBodyStringForCurrentLanguage(text));
-	}
-
 	// Closes the popup on screen; the next one is this text.
 	static void Ok(Body next)
 	{
 		Game.Tap("OK");
 		Player.RunSeconds(2);
-		Assert.True(Shows(next), "no popup " + next);
+		Assert.True(Game.Shows(next), "no popup " + next);
 	}
 
 	// The command menu's commands on show.
@@ -263,31 +253,10 @@ public class WorldTests
 		return skills;
 	}
 
-	// Opens the category, taps the command and, with go, sends the first free member.
-	static void Command(string category, string skill, bool go)
-	{
-		if (category != null) {
-			Game.Tap(category);
-			Player.RunSeconds(1);
-		}
-		Game.Tap(skill);
-		Player.RunSeconds(1);
-		if (go) {
-			foreach (HumanSelectCell cell in Object.FindObjectsOfType<HumanSelectCell>()) {
-				if (cell.humanToggle.interactable) {
-					Player.Tap(cell.gameObject);
-					break;
-				}
-			}
-			Game.Tap("Go");
-			Player.RunSeconds(1);
-		}
-	}
-
 	// Sends every hunter to scout right and waits for a sighting.
 	static void Scout()
 	{
-		Command("Hunt", "hunt_scout", false);
+		Game.Command("Hunt", "hunt_scout", false);
 		foreach (HumanSelectCell cell in Object.FindObjectsOfType<HumanSelectCell>()) {
 			if (cell.humanToggle.interactable) {
 				Player.Tap(cell.gameObject);
@@ -295,10 +264,7 @@ public class WorldTests
 		}
 		Game.Tap("Right");
 		GameObject notify = GameManager.instance.GetHuntingNotifyButtonObject();
-		for (int i = 0; i < 60 && !notify.activeSelf; i++) {
-			Player.RunSeconds(1);
-		}
-		Assert.True(notify.activeSelf, "no sighting");
+		Assert.True(Game.RunUntil(() => notify.activeSelf, 60, 1), "no sighting");
 	}
 
 	static void Swipe(float fromX, float toX)
@@ -316,15 +282,5 @@ public class WorldTests
 	static void At(float x)
 	{
 		Assert.InRange(X(), x - 0.5f, x + 0.5f);
-	}
-
-	static HumanController Hunter()
-	{
-		foreach (HumanController human in GameManager.instance.humanControllers) {
-			if (human.IsHumanHunting()) {
-				return human;
-			}
-		}
-		return null;
 	}
 }
