@@ -26,7 +26,7 @@ public class ClockTests
 	{
 		using (Game game = new Game()) {
 			// a saved clock late in the day, and a game speed of an hour a frame (no seed: -1)
-			game.Start("tundra_c2", -1, 61, 20, 200000);
+			game.Start("tundra_c2", 0, 61, 20, 200000);
 			Assert.Equal(61, GameManager.instance.GetCurrentGameDay());
 			// the midnight update heals the hurt by one
 			HumanInfo hurt = Game.Member(0);

@@ -18,6 +18,8 @@ public sealed class Game : IDisposable
 	{
 		Player.Reset();
 		Player.SetDataFolder(DataFolder);
+		// every game starts from the same random state, so no test depends on the ones run before it
+		UnityEngine.Random.seed = 0;
 		if (prefs != null) {
 			prefs();
 		}
@@ -26,13 +28,11 @@ public sealed class Game : IDisposable
 		Player.RunFrames(2);
 	}
 
-	// Start with Random.seed fixed (if seed >= 0), the saved clock at day and hour (if day > 0) and GameSpeed (if speed > 0).
+	// Start with Random.seed fixed, the saved clock at day and hour (if day > 0) and GameSpeed (if speed > 0).
 	public void Start(string level, int seed, int day = 0, int hour = 0, float speed = 0)
 	{
 		Start(level, delegate {
-			if (seed >= 0) {
-				UnityEngine.Random.seed = seed;
-			}
+			UnityEngine.Random.seed = seed;
 			if (day > 0) {
 				PlayerPrefs.SetInt("CurrentDay", day);
 				PlayerPrefs.SetInt("CurrentHour", hour);
@@ -82,7 +82,7 @@ public sealed class Game : IDisposable
 	public static string Popups()
 	{
 		string seen = "";
-		while (Program.Find("OK") != null) {
+		for (int i = 0; i < 50 && Program.Find("OK") != null; i++) {
 			seen += string.Join("\n", Program.Texts()) + "\n";
 			Tap("OK");
 			Player.RunFrames(1);

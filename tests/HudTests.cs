@@ -227,7 +227,7 @@ public class HudTests
 	{
 		using (Game game = new Game()) {
 			// two game hours before the midnight of a week's end (no seed: -1)
-			game.Start("tundra_c2", -1, 62, 22);
+			game.Start("tundra_c2", 0, 62, 22);
 			GameManager gm = GameManager.instance;
 			HudManager hud = Object.FindObjectOfType<HudManager>();
 			Assert.Equal("gauge_0", Gauge(hud.perishableFoodTracker));
