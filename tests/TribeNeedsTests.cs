@@ -223,7 +223,7 @@ public class TribeNeedsTests
 	}
 
 	static void RunToDay(int day) {
-		for (int i = 0; i < 1000 && GameManager.instance.GetCurrentGameDay() < day; i++) {
+		for (int i = 0; i < 20000 && GameManager.instance.GetCurrentGameDay() < day; i++) {
 			Player.RunFrames(1);
 		}
 		Player.RunFrames(1);
