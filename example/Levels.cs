@@ -361,11 +361,18 @@ public static class Levels {
 		button.travelDays = days;
 	}
 
-	// Hills and trees whose sprite follows the season.
+	// Hills and trees whose sprite follows the season, with the seasons' sprites the scene holds
+	// (SeasonalSprites/<name>_<season>, as SeasonalObject fills them in the editor).
 	static void Scenery(string name, Vector3 pos, bool hill) {
 		GameObject go = Make(name, pos);
 		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<SeasonalObject>().IsHill = hill;
+		SeasonalObject seasonal = go.AddComponent<SeasonalObject>();
+		seasonal.IsHill = hill;
+		string sprites = "SeasonalSprites/" + name.ToLower() + "_";
+		seasonal.springSprite = Resources.Load<Sprite>(sprites + "spring");
+		seasonal.summerSprite = Resources.Load<Sprite>(sprites + "summer");
+		seasonal.fallSprite = Resources.Load<Sprite>(sprites + "fall");
+		seasonal.winterSprite = Resources.Load<Sprite>(sprites + "winter");
 	}
 
 	// ---- the tutorial

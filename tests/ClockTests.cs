@@ -25,7 +25,7 @@ public class ClockTests
 	public void PastHour24TheDayTurnsOverAtMidnight()
 	{
 		using (Game game = new Game()) {
-			// a saved clock late in the day, and a game speed of an hour a frame (no seed: -1)
+			// a saved clock late in the day, and a game speed of an hour a frame
 			game.Start("tundra_c2", 0, 61, 20, 200000);
 			Assert.Equal(61, GameManager.instance.GetCurrentGameDay());
 			// the midnight update heals the hurt by one
@@ -38,6 +38,23 @@ public class ClockTests
 			Assert.InRange(GameManager.instance.GetCurrentGameHour(), 1, 4);
 			Assert.Equal(51, hurt.health);
 			Assert.Contains("Day: 62", Object.FindObjectOfType<CurrentGameTime>().timeText.text);
+		}
+	}
+
+	[Fact]
+	public void OnTheFirstDayOfSummerTheSeasonChangesAndSceneryFollowsIt()
+	{
+		using (Game game = new Game()) {
+			// the evening of spring's last day, an hour a frame
+			game.Start("tundra_c2", 0, 71, 20, 200000);
+			SeasonalObject hill = Object.FindObjectOfType<SeasonalObject>();
+			Assert.Same(hill.springSprite, hill.GetComponent<SpriteRenderer>().sprite);
+
+			Player.RunFrames(5);
+
+			Assert.Equal(GameSeason.Summer, GameManager.instance.GetCurrentSeason());
+			Assert.Same(hill.summerSprite, hill.GetComponent<SpriteRenderer>().sprite);
+			Assert.Contains("Season: Summer", Object.FindObjectOfType<CurrentGameTime>().timeText.text);
 		}
 	}
 }
