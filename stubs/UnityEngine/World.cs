@@ -292,7 +292,10 @@ namespace UnityEngine {
 				}
 			}
 			Physics2D.Step();
-			foreach (MonoBehaviour b in Behaviours()) {
+			// Scripts made during this frame have not started, so they get no Update or LateUpdate
+			// before the next frame: one list serves the whole frame.
+			List<MonoBehaviour> behaviours = Behaviours();
+			foreach (MonoBehaviour b in behaviours) {
 				if (b.enabledSent && !b.started && !b.destroyed) {
 					b.started = true;
 					IEnumerator routine = Send(b, "Start") as IEnumerator;
@@ -301,9 +304,9 @@ namespace UnityEngine {
 					}
 				}
 			}
-			RunAll("Update");
+			RunAll(behaviours, "Update");
 			RunCoroutines();
-			RunAll("LateUpdate");
+			RunAll(behaviours, "LateUpdate");
 			ProcessDestroys();
 			Time.Advance();
 			// A level loaded now starts with the next frame's clock.
@@ -325,8 +328,8 @@ namespace UnityEngine {
 			return list;
 		}
 
-		static void RunAll(string message) {
-			foreach (MonoBehaviour b in Behaviours()) {
+		static void RunAll(List<MonoBehaviour> behaviours, string message) {
+			foreach (MonoBehaviour b in behaviours) {
 				if (b.started && b.enabledSent && !b.destroyed) {
 					MethodInfo m = FindMethod(b.GetType(), message, null);
 					if (m != null) {
