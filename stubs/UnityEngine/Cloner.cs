@@ -70,7 +70,8 @@ namespace UnityEngine {
 			return go;
 		}
 
-		static object Create(Type t) {
+		// With its parameterless constructor if it has one (so field initializers run), else blank.
+		internal static object Create(Type t) {
 			if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) {
 				return Activator.CreateInstance(t, true);
 			}

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using UnityEngine.Events;
 
@@ -351,8 +350,7 @@ namespace UnityEngine {
 			}
 			if (v.ValueKind == JsonValueKind.Object) {
 				// A plain [Serializable] class or struct, field by field.
-				object obj = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+				object obj = Cloner.Create(t);
 				SetFields(obj, v, ctx);
 				return obj;
 			}
@@ -406,13 +404,10 @@ namespace UnityEngine {
 			if (t == typeof(GameObject)) {
 				return go;
 			}
-			Component c = go.GetComponent(t);
-			if (c == null) {
-				List<Component> found = new List<Component>();
-				go.Collect(t, true, true, found);
-				c = found.Count > 0 ? found[0] : null;
-			}
-			return c;
+			// the object's own components come first, then its children's
+			List<Component> found = new List<Component>();
+			go.Collect(t, true, true, found);
+			return found.Count > 0 ? found[0] : null;
 		}
 
 		// ---- component types by name
