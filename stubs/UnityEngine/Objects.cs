@@ -403,15 +403,6 @@ namespace UnityEngine {
 	}
 
 	public class ScriptableObject : Object {
-		public static ScriptableObject CreateInstance(Type type) {
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.objName = "";
-			return so;
-		}
-
-		public static T CreateInstance<T>() where T : ScriptableObject {
-			return (T)CreateInstance(typeof(T));
-		}
 	}
 
 	// What StartCoroutine returns; yielding it waits for that coroutine to finish.

@@ -110,7 +110,7 @@ namespace UnityEngine {
 						ctx.Warn("no asset type " + typeEl.GetString());
 						return null;
 					}
-					Object asset = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : (Object)Activator.CreateInstance(t, true);
+					Object asset = (Object)Activator.CreateInstance(t, true);
 					asset.objName = fileName;
 					cache[path] = asset;
 					SetFields(asset, top, ctx);
