@@ -335,25 +335,10 @@ namespace UnityEngine {
 			{ "Obstacle", 8 },
 		};
 
-		int mask;
-
-		public int value {
-			get { return mask; }
-			set { mask = value; }
-		}
-
 		// -1 for a name that is not in the table, as in Unity.
 		public static int NameToLayer(string layerName) {
 			int layer;
 			return layerName != null && layers.TryGetValue(layerName, out layer) ? layer : -1;
-		}
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-
-		public static implicit operator LayerMask(int i) {
-			LayerMask m = new LayerMask();
-			m.mask = i;
-			return m;
 		}
 	}
 }

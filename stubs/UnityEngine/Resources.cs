@@ -310,24 +310,6 @@ namespace UnityEngine {
 				float[] a = Floats(v, 4);
 				return new Color(a[0], a[1], a[2], v.GetArrayLength() > 3 ? a[3] : 1);
 			}
-			if (t == typeof(Rect)) {
-				float[] a = Floats(v, 4);
-				return new Rect(a[0], a[1], a[2], a[3]);
-			}
-			if (t == typeof(LayerMask)) {
-				if (v.ValueKind == JsonValueKind.Number) {
-					return (LayerMask)v.GetInt32();
-				}
-				// A layer name, or a list of them.
-				if (v.ValueKind == JsonValueKind.String) {
-					return (LayerMask)(1 << LayerMask.NameToLayer(v.GetString()));
-				}
-				int mask = 0;
-				foreach (JsonElement n in v.EnumerateArray()) {
-					mask |= 1 << LayerMask.NameToLayer(n.GetString());
-				}
-				return (LayerMask)mask;
-			}
 			if (typeof(Object).IsAssignableFrom(t)) {
 				return Reference(v.GetString(), t, ctx);
 			}
