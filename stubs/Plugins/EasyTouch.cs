@@ -94,7 +94,7 @@ public class EasyTouch : MonoBehaviour {
 	}
 
 	static bool Lifted(Touch touch) {
-		return touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled;
+		return touch.phase == TouchPhase.Ended;
 	}
 
 	static void Raise(GestureHandler handler, Gesture gesture) {

@@ -148,27 +148,19 @@ namespace UnityEngine {
 	public enum TouchPhase {
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch {
-		int finger;
 		Vector2 pos;
-		Vector2 delta;
 		TouchPhase touchPhase;
 
-		internal Touch(int finger, Vector2 pos, Vector2 delta, TouchPhase phase) {
-			this.finger = finger;
+		internal Touch(Vector2 pos, TouchPhase phase) {
 			this.pos = pos;
-			this.delta = delta;
 			touchPhase = phase;
 		}
 
-		public int fingerId { get { return finger; } }
 		public Vector2 position { get { return pos; } }
-		public Vector2 deltaPosition { get { return delta; } }
 		public TouchPhase phase { get { return touchPhase; } }
 	}
 
@@ -183,7 +175,6 @@ namespace UnityEngine {
 
 		public static Vector3 mousePosition { get { return mouse; } }
 
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
@@ -193,10 +184,6 @@ namespace UnityEngine {
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-
-		public static Touch GetTouch(int index) {
-			return touchList[index];
-		}
 
 		internal static void Set(Vector2 mousePos, bool isHeld, bool isDown, bool isUp, Touch[] frameTouches) {
 			mouse = new Vector3(mousePos.x, mousePos.y, 0);

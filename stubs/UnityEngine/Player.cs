@@ -102,14 +102,12 @@ namespace UnityEngine {
 
 		// Mouse and one finger pressed at from, moved to to over several frames, then released.
 		public static void Drag(Vector2 fromScreen, Vector2 toScreen) {
-			Frame(fromScreen, true, true, false, Finger(fromScreen, Vector2.zero, TouchPhase.Began), null);
-			Vector2 last = fromScreen;
+			Frame(fromScreen, true, true, false, Finger(fromScreen, TouchPhase.Began), null);
 			for (int i = 1; i <= MoveFrames; i++) {
 				Vector2 p = fromScreen + (toScreen - fromScreen) * ((float)i / MoveFrames);
-				Frame(p, true, false, false, Finger(p, p - last, TouchPhase.Moved), null);
-				last = p;
+				Frame(p, true, false, false, Finger(p, TouchPhase.Moved), null);
 			}
-			Frame(toScreen, false, false, true, Finger(toScreen, Vector2.zero, TouchPhase.Ended), null);
+			Frame(toScreen, false, false, true, Finger(toScreen, TouchPhase.Ended), null);
 			Input.Release();
 		}
 
@@ -119,14 +117,12 @@ namespace UnityEngine {
 			Vector2 mouse = Input.mousePosition;
 			float from = zoomIn ? 400 : 100;
 			float to = zoomIn ? 100 : 400;
-			float last = from;
-			Frame(mouse, false, false, false, Fingers(centre, from, 0, TouchPhase.Began), null);
+			Frame(mouse, false, false, false, Fingers(centre, from, TouchPhase.Began), null);
 			for (int i = 1; i <= MoveFrames; i++) {
 				float d = from + (to - from) * ((float)i / MoveFrames);
-				Frame(mouse, false, false, false, Fingers(centre, d, d - last, TouchPhase.Moved), null);
-				last = d;
+				Frame(mouse, false, false, false, Fingers(centre, d, TouchPhase.Moved), null);
 			}
-			Frame(mouse, false, false, false, Fingers(centre, to, 0, TouchPhase.Ended), null);
+			Frame(mouse, false, false, false, Fingers(centre, to, TouchPhase.Ended), null);
 			Input.Release();
 		}
 
@@ -164,22 +160,18 @@ namespace UnityEngine {
 		}
 
 		static void Press(Vector2 screen, Action onRelease) {
-			Frame(screen, true, true, false, Finger(screen, Vector2.zero, TouchPhase.Began), null);
-			Frame(screen, false, false, true, Finger(screen, Vector2.zero, TouchPhase.Ended), onRelease);
+			Frame(screen, true, true, false, Finger(screen, TouchPhase.Began), null);
+			Frame(screen, false, false, true, Finger(screen, TouchPhase.Ended), onRelease);
 			Input.Release();
 		}
 
-		static Touch[] Finger(Vector2 p, Vector2 delta, TouchPhase phase) {
-			return new Touch[] { new Touch(0, p, delta, phase) };
+		static Touch[] Finger(Vector2 p, TouchPhase phase) {
+			return new Touch[] { new Touch(p, phase) };
 		}
 
-		static Touch[] Fingers(Vector2 centre, float distance, float change, TouchPhase phase) {
+		static Touch[] Fingers(Vector2 centre, float distance, TouchPhase phase) {
 			Vector2 half = new Vector2(distance / 2, 0);
-			Vector2 move = new Vector2(change / 2, 0);
-			return new Touch[] {
-				new Touch(0, centre - half, -move, phase),
-				new Touch(1, centre + half, move, phase)
-			};
+			return new Touch[] { new Touch(centre - half, phase), new Touch(centre + half, phase) };
 		}
 
 		static Vector2 ScreenOf(Vector3 world) {
