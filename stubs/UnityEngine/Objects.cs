@@ -148,9 +148,6 @@ namespace UnityEngine {
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) : this(name, true) {
 		}
 
@@ -266,16 +263,6 @@ namespace UnityEngine {
 			return ToArray<T>(found);
 		}
 
-		public T[] GetComponentsInChildren<T>() {
-			return GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) {
-			List<Component> found = new List<Component>();
-			Collect(typeof(T), includeInactive, false, found);
-			return ToArray<T>(found);
-		}
-
 		internal void Collect(Type type, bool includeInactive, bool firstOnly, List<Component> found) {
 			if (!includeInactive && !activeInHierarchy) {
 				return;
@@ -304,14 +291,10 @@ namespace UnityEngine {
 			return result;
 		}
 
-		public void SendMessageUpwards(string methodName) {
-			World.SendUpwards(this, methodName, null, false);
-		}
-
 		// Calls methodName on every script of this object and of each parent; a method without a
 		// parameter is called without the value. Nobody answering is reported, as Unity does.
 		public void SendMessageUpwards(string methodName, object value) {
-			World.SendUpwards(this, methodName, value, true);
+			World.SendUpwards(this, methodName, value);
 		}
 	}
 
@@ -322,37 +305,12 @@ namespace UnityEngine {
 		public Transform transform { get { return go.tr; } }
 		public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
 
-		public string tag {
-			get { return go.tag; }
-			set { go.tag = value; }
-		}
-
 		public T GetComponent<T>() {
 			return go.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type) {
-			return go.GetComponent(type);
-		}
-
 		public T GetComponentInChildren<T>() {
 			return go.GetComponentInChildren<T>();
-		}
-
-		public T[] GetComponents<T>() {
-			return go.GetComponents<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>() {
-			return go.GetComponentsInChildren<T>(false);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) {
-			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessageUpwards(string methodName, object value) {
-			go.SendMessageUpwards(methodName, value);
 		}
 	}
 
@@ -427,12 +385,7 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute {
-		public readonly float min;
-		public readonly float max;
-
 		public RangeAttribute(float min, float max) {
-			this.min = min;
-			this.max = max;
 		}
 	}
 
@@ -443,16 +396,6 @@ namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute {
 		public AddComponentMenu(string menuName) {
-		}
-	}
-
-	// Only a marker here: AddComponent does not add the named components.
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute {
-		public Type m_Type0;
-
-		public RequireComponent(Type requiredComponent) {
-			m_Type0 = requiredComponent;
 		}
 	}
 }

@@ -124,7 +124,7 @@ namespace UnityEngine {
 			Console.WriteLine(e.ToString());
 		}
 
-		internal static void SendUpwards(GameObject go, string name, object value, bool hasValue) {
+		internal static void SendUpwards(GameObject go, string name, object value) {
 			bool answered = false;
 			for (Transform t = go.tr; t != null; t = t.parentTr) {
 				if (!t.go.activeInHierarchy) {
@@ -135,7 +135,7 @@ namespace UnityEngine {
 						continue;
 					}
 					MethodInfo m = null;
-					if (hasValue && value != null) {
+					if (value != null) {
 						m = FindMethod(c.GetType(), name, value.GetType());
 					}
 					if (m != null) {
