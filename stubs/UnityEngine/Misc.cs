@@ -68,22 +68,15 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) {
+		// 0 for a key that is not set (or set as another type).
+		public static int GetInt(string key) {
 			object v;
-			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+			return values.TryGetValue(key, out v) && v is int ? (int)v : 0;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) {
+		public static float GetFloat(string key) {
 			object v;
-			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) {
-			object v;
-			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+			return values.TryGetValue(key, out v) && v is float ? (float)v : 0;
 		}
 
 		public static void SetInt(string key, int value) { values[key] = value; }
@@ -361,9 +354,6 @@ namespace UnityEngine {
 
 		public void Stop() {
 			playing = false;
-		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
