@@ -1,6 +1,6 @@
 // Stand-in for Unity's uGUI layer as plain components (UnityEngine.UI: Text, Image, Button, Toggle,
-// ToggleGroup, Slider, layout groups), its events (UnityEngine.Events: UnityEvent with runtime
-// and persistent listeners) and the pointer-click part of UnityEngine.EventSystems.
+// ToggleGroup, Slider, layout groups), its events (UnityEngine.Events: UnityEvent with the
+// listeners named in the prefab data) and the pointer-click part of UnityEngine.EventSystems.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,9 +9,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events {
-
-	public delegate void UnityAction();
-	public delegate void UnityAction<T0>(T0 arg0);
 
 	// A listener named in the prefab data: "ComponentType.Method" or "ComponentType.Method(arg)".
 	// Its target is found when it is called: the nearest ComponentType on the event's object or its
@@ -106,10 +103,6 @@ namespace UnityEngine.Events {
 			m_PersistentCalls.Add(call);
 		}
 
-		public int GetPersistentEventCount() {
-			return m_PersistentCalls.Count;
-		}
-
 		internal void RunPersistent(object[] args) {
 			foreach (PersistentCall call in m_PersistentCalls.ToArray()) {
 				call.Run(owner, args);
@@ -117,53 +110,17 @@ namespace UnityEngine.Events {
 		}
 	}
 
-	// Persistent listeners are called first, then the ones added in code.
 	[Serializable]
 	public class UnityEvent : UnityEventBase {
-		readonly List<UnityAction> calls = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) {
-			calls.Add(call);
-		}
-
-		public void RemoveListener(UnityAction call) {
-			calls.Remove(call);
-		}
-
-		// Leaves the listeners named in the prefab data, as Unity does.
-		public void RemoveAllListeners() {
-			calls.Clear();
-		}
-
 		public void Invoke() {
 			RunPersistent(new object[0]);
-			foreach (UnityAction call in calls.ToArray()) {
-				call();
-			}
 		}
 	}
 
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase {
-		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-
-		public void AddListener(UnityAction<T0> call) {
-			calls.Add(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call) {
-			calls.Remove(call);
-		}
-
-		public void RemoveAllListeners() {
-			calls.Clear();
-		}
-
 		public void Invoke(T0 arg0) {
 			RunPersistent(new object[] { arg0 });
-			foreach (UnityAction<T0> call in calls.ToArray()) {
-				call(arg0);
-			}
 		}
 	}
 }
@@ -215,7 +172,6 @@ namespace UnityEngine.UI {
 
 		public Image image {
 			get { return targetGraphic as Image; }
-			set { targetGraphic = value; }
 		}
 
 		public virtual bool IsInteractable() {
@@ -251,8 +207,7 @@ namespace UnityEngine.UI {
 		bool m_IsOn;
 
 		// A change calls onValueChanged (only in the level, not on a prefab). Turning one on turns
-		// the others of its group off; the last one on in a group cannot be turned off unless the
-		// group allows it.
+		// the others of its group off; the last one on in a group cannot be turned off.
 		public bool isOn {
 			get { return m_IsOn; }
 			set {
@@ -260,7 +215,7 @@ namespace UnityEngine.UI {
 					return;
 				}
 				bool inGroup = group != null && IsActive();
-				if (!value && inGroup && !group.allowSwitchOff && !group.OtherOn(this)) {
+				if (!value && inGroup && !group.OtherOn(this)) {
 					return;
 				}
 				m_IsOn = value;
@@ -284,8 +239,6 @@ namespace UnityEngine.UI {
 
 	// Its toggles are the active ones in the level whose group is this one.
 	public class ToggleGroup : UIBehaviour {
-		public bool allowSwitchOff;
-
 		List<Toggle> Members() {
 			List<Toggle> list = new List<Toggle>();
 			foreach (Component c in World.components) {
@@ -315,21 +268,14 @@ namespace UnityEngine.UI {
 		}
 	}
 
+	// Only normalizedValue is used: the fill from 0 (empty) to 1 (full).
 	public class Slider : Selectable {
-		public float minValue = 0;
-		public float maxValue = 1;
 		[SerializeField]
 		float m_Value;
 
-		public float value {
-			get { return m_Value; }
-			set { m_Value = Mathf.Clamp(value, minValue, maxValue); }
-		}
-
-		// value as a fraction of the way from minValue to maxValue.
 		public float normalizedValue {
-			get { return maxValue == minValue ? 0 : (m_Value - minValue) / (maxValue - minValue); }
-			set { this.value = minValue + Mathf.Clamp01(value) * (maxValue - minValue); }
+			get { return m_Value; }
+			set { m_Value = Mathf.Clamp01(value); }
 		}
 	}
 
