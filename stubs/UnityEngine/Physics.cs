@@ -1,6 +1,6 @@
 // Stand-in for Unity's 2D physics: box and circle colliders as world shapes, Rigidbody2D bodies
 // moved under gravity each frame, OnTriggerEnter2D when two shapes start to overlap, and the
-// Physics2D queries (ray, circle, area, point) by geometry and layer.
+// Physics2D queries (ray, circle, area) by geometry and layer.
 using System;
 using System.Collections.Generic;
 
@@ -93,18 +93,12 @@ namespace UnityEngine {
 
 	public struct RaycastHit2D {
 		Collider2D hitCollider;
-		Vector2 hitPoint;
-		float hitDistance;
 
-		internal RaycastHit2D(Collider2D collider, Vector2 point, float distance) {
+		internal RaycastHit2D(Collider2D collider) {
 			hitCollider = collider;
-			hitPoint = point;
-			hitDistance = distance;
 		}
 
 		public Collider2D collider { get { return hitCollider; } }
-		public Vector2 point { get { return hitPoint; } }
-		public float distance { get { return hitDistance; } }
 
 		public static implicit operator bool(RaycastHit2D hit) {
 			return hit.hitCollider != null;
@@ -129,14 +123,6 @@ namespace UnityEngine {
 			return list;
 		}
 
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) {
-			return Raycast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) {
-			return Raycast(origin, direction, distance, DefaultRaycastLayers);
-		}
-
 		// The nearest collider along the ray within distance; one holding the origin is hit at 0.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
 			Vector2 d = direction.normalized;
@@ -154,7 +140,7 @@ namespace UnityEngine {
 			if (best == null) {
 				return new RaycastHit2D();
 			}
-			return new RaycastHit2D(best, origin + d * bestT, bestT);
+			return new RaycastHit2D(best);
 		}
 
 		// Distance along the ray to where it enters the shape, 0 if it starts inside, -1 for a miss.
@@ -202,10 +188,6 @@ namespace UnityEngine {
 			return tMin <= tMax;
 		}
 
-		public static Collider2D OverlapCircle(Vector2 point, float radius) {
-			return OverlapCircle(point, radius, DefaultRaycastLayers);
-		}
-
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) {
 			foreach (Collider2D c in Live(layerMask)) {
 				if (CircleTouches(c, point, radius)) {
@@ -215,40 +197,14 @@ namespace UnityEngine {
 			return null;
 		}
 
+		// Every collider (but those on "Ignore Raycast") touching the rectangle with corners pointA
+		// and pointB.
 		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB) {
-			return OverlapAreaAll(pointA, pointB, DefaultRaycastLayers);
-		}
-
-		// Every collider touching the rectangle with corners pointA and pointB.
-		public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask) {
 			Vector2 center = (pointA + pointB) / 2;
 			Vector2 half = new Vector2(Math.Abs(pointA.x - pointB.x) / 2, Math.Abs(pointA.y - pointB.y) / 2);
 			List<Collider2D> found = new List<Collider2D>();
-			foreach (Collider2D c in Live(layerMask)) {
+			foreach (Collider2D c in Live(DefaultRaycastLayers)) {
 				if (BoxTouches(c, center, half)) {
-					found.Add(c);
-				}
-			}
-			return found.ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point) {
-			return OverlapPoint(point, DefaultRaycastLayers);
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask) {
-			Collider2D[] all = OverlapPointAll(point, layerMask);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static Collider2D[] OverlapPointAll(Vector2 point) {
-			return OverlapPointAll(point, DefaultRaycastLayers);
-		}
-
-		public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask) {
-			List<Collider2D> found = new List<Collider2D>();
-			foreach (Collider2D c in Live(layerMask)) {
-				if (c.Contains(point)) {
 					found.Add(c);
 				}
 			}
