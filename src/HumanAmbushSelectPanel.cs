@@ -22,12 +22,6 @@ public class HumanAmbushSelectPanel : MonoBehaviour {
 		myInputManager = FindObjectOfType(typeof(InputManager)) as InputManager;
 	}
 
-	void Start () {
-	}
-
-	void Update () {
-	}
-
 	public void OnCreateList(ArrayList hunters) {
 		if (grid && cellPrefab) {
 			DestroyCells();

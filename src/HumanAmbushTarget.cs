@@ -15,9 +15,6 @@ public class HumanAmbushTarget : MonoBehaviour {
 		myNavBounds = FindObjectOfType(typeof(NavBounds)) as NavBounds;
 	}
 
-	void Start () {
-	}
-
 	void Update () {
 		Vector3 pointerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		if (Input.GetMouseButtonDown(0) && draggedTarget == null) {

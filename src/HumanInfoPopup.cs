@@ -21,9 +21,6 @@ public class HumanInfoPopup : MonoBehaviour {
 	/// </summary>
 	private float showTime = 3.0f;
 
-	void Start () {
-	}
-
 	void Update () {
 		if (myInfoLocation) {
 			transform.position = myInfoLocation.transform.position;

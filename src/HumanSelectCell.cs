@@ -18,9 +18,6 @@ public class HumanSelectCell : MonoBehaviour {
 		}
 	}
 
-	void Update () {
-	}
-
 	/// <summary>
 	/// Busy humans keep their row but cannot be picked: the toggle is turned off first, so a
 	/// disabled row never counts as selected.

@@ -18,12 +18,6 @@ public class InventoryPanel : MonoBehaviour {
 	private InventoryCell[] materialCells;
 	private InventoryCell[] productCells;
 
-	void Start () {
-	}
-
-	void Update () {
-	}
-
 	public void OpenPanel() {
 		gameObject.SetActive(true);
 		UpdateInventory();

@@ -18,9 +18,6 @@ public class ResourceCommandButtonManager : MonoBehaviour {
 		}
 	}
 
-	void Update () {
-	}
-
 	public void GoActive() {
 		isShowing = true;
 		for (int i = 0; i < transform.childCount; i++) {

@@ -33,12 +33,6 @@ public class TribePanel : MonoBehaviour {
 		myCommandMenu = FindObjectOfType(typeof(CommandMenu)) as CommandMenu;
 	}
 
-	void Start () {
-	}
-
-	void Update () {
-	}
-
 	/// <summary>
 	/// The tab chosen last stays chosen; the views that show are filled anew.
 	/// </summary>
