@@ -31,10 +31,10 @@ public class HumanInfoPopup : MonoBehaviour {
 		}
 	}
 
+	// ShowCanvas fills in the texts
 	public void SetPopupHumanInfo(HumanController human, GameObject infoLocation) {
 		myHuman = human;
 		myInfoLocation = infoLocation;
-		UpdateInfo();
 	}
 
 	/// <summary>
