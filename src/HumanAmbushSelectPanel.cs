@@ -28,11 +28,7 @@ public class HumanAmbushSelectPanel : MonoBehaviour {
 			localHunterList = hunters;
 
 			// the stock is taken afresh for every ambush
-			float[] products = GameManager.instance.products;
-			weaponStock = new float[products.Length];
-			for (int i = 0; i < products.Length; i++) {
-				weaponStock[i] = products[i];
-			}
+			weaponStock = (float[])GameManager.instance.products.Clone();
 
 			for (int i = 0; i < localHunterList.Count; i++) {
 				HumanController thisHunter = localHunterList[i] as HumanController;
@@ -103,26 +99,28 @@ public class HumanAmbushSelectPanel : MonoBehaviour {
 		}
 	}
 
-	// weapon stock, in products; "none" (a sling) is never counted
+	// weapon stock, in products
 	public bool HasAvailableWeaponType(ProductsType weapon) {
-		if (weapon != ProductsType.none && (int)weapon < weaponStock.Length) {
-			return (weaponStock[(int)weapon] >= 1);
-		}
-		return false;
+		return Counted(weapon) && weaponStock[(int)weapon] >= 1;
 	}
 
 	public void UseWeaponType(ProductsType weapon) {
-		if (weapon != ProductsType.none && (int)weapon < weaponStock.Length) {
+		if (Counted(weapon)) {
 			weaponStock[(int)weapon]--;
 			UpdateCells();
 		}
 	}
 
 	public void ReturnWeaponType(ProductsType weapon) {
-		if (weapon != ProductsType.none && (int)weapon < weaponStock.Length) {
+		if (Counted(weapon)) {
 			weaponStock[(int)weapon]++;
 			UpdateCells();
 		}
+	}
+
+	// "none" (a sling) is never counted
+	private bool Counted(ProductsType weapon) {
+		return weapon != ProductsType.none && (int)weapon < weaponStock.Length;
 	}
 
 	// every cell re-checks which weapons it may still pick
