@@ -17,19 +17,8 @@ public class NavBounds : MonoBehaviour {
 	public Vector3 CheckNavExtents(Vector3 position)
 	{
 		Vector3 returnPoint = position;
-		if (returnPoint.x < minX) {
-			returnPoint.x = minX;
-		}
-		else if (returnPoint.x > maxX) {
-			returnPoint.x = maxX;
-		}
-
-		if (returnPoint.y < minY) {
-			returnPoint.y = minY;
-		}
-		else if (returnPoint.y > maxY) {
-			returnPoint.y = maxY;
-		}
+		returnPoint.x = Mathf.Clamp(position.x, minX, maxX);
+		returnPoint.y = Mathf.Clamp(position.y, minY, maxY);
 		return returnPoint;
 	}
 
