@@ -26,11 +26,9 @@ public class SavedGameData
 
 	public void DoSaveFileData(string fileName, string fileData)
 	{
-		string folder = Application.persistentDataPath + "//Data//";
-		if (!Directory.Exists(folder)) {
-			Directory.CreateDirectory(folder);
-		}
-		File.WriteAllText(GetFilePath(fileName), fileData);
+		string filePath = GetFilePath(fileName);
+		Directory.CreateDirectory(Path.GetDirectoryName(filePath));	// nothing to do when it is there
+		File.WriteAllText(filePath, fileData);
 	}
 
 	/// <summary>
@@ -38,10 +36,7 @@ public class SavedGameData
 	/// </summary>
 	public string GetSaveFileData(string fileName)
 	{
-		string fileData = "";
-		if (File.Exists(GetFilePath(fileName))) {
-			fileData = File.ReadAllText(GetFilePath(fileName));
-		}
-		return fileData;
+		string filePath = GetFilePath(fileName);
+		return File.Exists(filePath) ? File.ReadAllText(filePath) : "";
 	}
 }
