@@ -31,16 +31,14 @@ public class InventoryPanel : MonoBehaviour {
 		if (materialCells == null) {
 			CreateCells();
 		}
-		float[] materials = GameManager.instance.materials;
-		for (int i = 0; i < materialCells.Length; i++) {
-			if (materialCells[i]) {
-				materialCells[i].count.text = ((int)materials[i]).ToString();
-			}
-		}
-		float[] products = GameManager.instance.products;
-		for (int i = 0; i < productCells.Length; i++) {
-			if (productCells[i]) {
-				productCells[i].count.text = ((int)products[i]).ToString();
+		ShowCounts(materialCells, GameManager.instance.materials);
+		ShowCounts(productCells, GameManager.instance.products);
+	}
+
+	private void ShowCounts(InventoryCell[] cells, float[] stock) {
+		for (int i = 0; i < cells.Length; i++) {
+			if (cells[i]) {
+				cells[i].count.text = ((int)stock[i]).ToString();
 			}
 		}
 	}
@@ -82,16 +80,14 @@ public class InventoryPanel : MonoBehaviour {
 	}
 
 	public Sprite GetMaterialImage(ResourceMaterial material) {
-		if (materialImages != null && (int)material < materialImages.Length) {
-			return materialImages[(int)material];
-		}
-		return null;
+		return ImageAt(materialImages, (int)material);
 	}
 
 	public Sprite GetProductImage(ProductsType product) {
-		if (productImages != null && (int)product < productImages.Length) {
-			return productImages[(int)product];
-		}
-		return null;
+		return ImageAt(productImages, (int)product);
+	}
+
+	private Sprite ImageAt(Sprite[] images, int index) {
+		return images != null && index < images.Length ? images[index] : null;
 	}
 }
