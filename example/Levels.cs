@@ -449,19 +449,16 @@ public static class Levels {
 		return marker;
 	}
 
-	// A popup to read; the step ends when the player closes it.
+	// A popup to read; the step ends when the player closes it. The action (info), the empty footer
+	// and the time scales (seconds) are TutorialStep's defaults.
 	static TutorialStep Info(LocalStrings.PopupMainBodyStrings text) {
 		TutorialStep step = new TutorialStep();
 		step.hasPopup = true;
 		step.title = LocalStrings.PopupTitleStrings.tutorial;
 		step.main = text;
-		step.footer = LocalStrings.PopupFooterStrings.empty;
-		step.action = TutorialAction.info;
 		step.transition = TutorialTransition.immediate;
 		step.transitionTime = 0;
 		step.startDelay = 1;
-		step.startDelayScale = ProductionTimeScale.seconds;
-		step.transitionTimeScale = ProductionTimeScale.seconds;
 		return step;
 	}
 
@@ -537,9 +534,9 @@ public static class Levels {
 		return step;
 	}
 
+	// on the tracked object itself (ringOneLocation stays zero)
 	static TutorialStep Ring(TutorialStep step) {
 		step.useRingOne = true;
-		step.ringOneLocation = Vector3.zero;
 		return step;
 	}
 
