@@ -60,26 +60,21 @@ namespace Spine {
 		}
 	}
 
+	// Nothing is drawn, so a slot keeps no attachment: the skeleton only checks the names it is given.
 	public class Slot {
 		public readonly string Name;
-		// The attachment set by SetAttachment; null means the setup pose's own.
-		public string Attachment;
 
 		public Slot(string name) {
 			Name = name;
 		}
 
 		public void SetToSetupPose() {
-			Attachment = null;
 		}
 	}
 
 	public class Skeleton {
 		public readonly SkeletonData Data;
 		public readonly List<Slot> Slots = new List<Slot>();
-		// Name of the skin in use; null until SetSkin.
-		public string Skin;
-		public float Time;
 
 		public Skeleton(SkeletonData data) {
 			Data = data;
@@ -92,7 +87,6 @@ namespace Spine {
 			if (!Data.SkinNames.Contains(name)) {
 				throw new ArgumentException("Skin not found in the skeleton data: " + name);
 			}
-			Skin = name;
 		}
 
 		// Null for a slot the data does not name.
@@ -106,11 +100,9 @@ namespace Spine {
 		}
 
 		public void SetAttachment(string slotName, string attachmentName) {
-			Slot slot = FindSlot(slotName);
-			if (slot == null) {
+			if (FindSlot(slotName) == null) {
 				throw new ArgumentException("Slot not found in the skeleton data: " + slotName);
 			}
-			slot.Attachment = attachmentName;
 		}
 
 		// The placeholder has no bones to reset.
@@ -118,13 +110,10 @@ namespace Spine {
 		}
 
 		public void SetSlotsToSetupPose() {
-			foreach (Slot slot in Slots) {
-				slot.SetToSetupPose();
-			}
 		}
 
+		// The placeholder has no timelines that read the skeleton's own clock.
 		public void Update(float delta) {
-			Time += delta;
 		}
 
 		// The placeholder has no bones to place.
@@ -167,10 +156,6 @@ namespace Spine {
 
 		public AnimationState(AnimationStateData data) {
 			this.data = data;
-		}
-
-		public AnimationStateData Data {
-			get { return data; }
 		}
 
 		public TrackEntry GetCurrent(int trackIndex) {
