@@ -256,12 +256,9 @@ namespace UnityEngine {
 		}
 
 		// Left and bottom edges are inside, right and top edges are not.
+		// A Vector3 is taken as its Vector2 (z dropped).
 		public bool Contains(Vector2 p) {
 			return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-		}
-
-		public bool Contains(Vector3 p) {
-			return Contains(new Vector2(p.x, p.y));
 		}
 
 		public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }

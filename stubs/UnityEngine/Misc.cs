@@ -369,6 +369,5 @@ namespace UnityEngine {
 	}
 
 	public class GUIText : Behaviour {
-		public string text = "";
 	}
 }

@@ -99,10 +99,6 @@ namespace UnityEngine {
 		}
 
 		public Collider2D collider { get { return hitCollider; } }
-
-		public static implicit operator bool(RaycastHit2D hit) {
-			return hit.hitCollider != null;
-		}
 	}
 
 	public static class Physics2D {
