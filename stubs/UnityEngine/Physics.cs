@@ -241,7 +241,7 @@ namespace UnityEngine {
 		// started to overlap, where at least one of the two moves with a Rigidbody2D.
 		internal static void Step() {
 			float dt = Time.deltaTime;
-			foreach (Rigidbody2D b in World.bodies.ToArray()) {
+			foreach (Rigidbody2D b in World.bodies) {
 				if (b.destroyed || b.isKinematic || !b.go.activeInHierarchy) {
 					continue;
 				}

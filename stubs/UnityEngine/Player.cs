@@ -183,10 +183,9 @@ namespace UnityEngine {
 		}
 
 		static List<Camera> CamerasByDepth() {
-			List<Camera> cams = new List<Camera>(Camera.allCameras);
 			// Stable: equal depths keep the order the cameras were made in.
 			List<Camera> sorted = new List<Camera>();
-			foreach (Camera c in cams) {
+			foreach (Camera c in Camera.allCameras) {
 				int i = 0;
 				while (i < sorted.Count && sorted[i].depth >= c.depth) {
 					i++;
