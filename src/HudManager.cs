@@ -25,9 +25,7 @@ public class HudManager : MonoBehaviour {
 	private float updateRate = 0.25f;
 
 	void Start () {
-		if (loadingText) {
-			loadingText.SetActive(false);
-		}
+		loadingText.SetActive(false);
 		ResetHud();
 		UpdateTrackers();
 	}
@@ -49,36 +47,26 @@ public class HudManager : MonoBehaviour {
 	}
 
 	private void UpdateTracker(QuantityTracker thisTracker, GameStat thisStat) {
-		if (thisTracker) {
-			thisTracker.SetPercentage(GameManager.instance.GetTrackableStatPercentage(thisStat));
-		}
+		thisTracker.SetPercentage(GameManager.instance.GetTrackableStatPercentage(thisStat));
 	}
 
 	public void ShowCaveBonus(bool hasCaveBonus) {
-		if (caveBonusIcon) {
-			caveBonusIcon.SetActive(hasCaveBonus);
-		}
+		caveBonusIcon.SetActive(hasCaveBonus);
 	}
 
 	/// <summary>
 	/// Closes the HUD's open menu; a tap on the background calls it.
 	/// </summary>
 	public void ResetHud() {
-		if (hudMenu) {
-			hudMenu.SetActive(false);
-		}
+		hudMenu.SetActive(false);
 	}
 
 	// the HUD's menu button
 	public void ToggleHudMenu() {
-		if (hudMenu) {
-			hudMenu.SetActive(!hudMenu.activeSelf);
-		}
+		hudMenu.SetActive(!hudMenu.activeSelf);
 	}
 
 	public void ShowLoadingText() {
-		if (loadingText) {
-			loadingText.SetActive(true);
-		}
+		loadingText.SetActive(true);
 	}
 }

@@ -49,9 +49,7 @@ public class HumanInfoPopup : MonoBehaviour {
 	}
 
 	public void SetHealthPercentage(float percentage) {
-		if (healthSlider) {
-			healthSlider.normalizedValue = percentage;
-		}
+		healthSlider.normalizedValue = percentage;
 	}
 
 	private void UpdateInfo() {
