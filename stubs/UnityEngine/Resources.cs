@@ -44,11 +44,7 @@ namespace UnityEngine {
 
 		// For a component type, the prefab's component of that type.
 		public static T Load<T>(string path) where T : Object {
-			return (T)Load(path, typeof(T));
-		}
-
-		public static Object Load(string path, Type systemTypeInstance) {
-			return Adapt(Load(path), systemTypeInstance);
+			return (T)Adapt(Load(path), typeof(T));
 		}
 
 		// Everything under the folder, in the order of the file paths.
