@@ -21,9 +21,6 @@ public class HumanInfoPopup : MonoBehaviour {
 	/// </summary>
 	private float showTime = 3.0f;
 
-	void Start () {
-	}
-
 	void Update () {
 		if (myInfoLocation) {
 			transform.position = myInfoLocation.transform.position;
@@ -34,10 +31,10 @@ public class HumanInfoPopup : MonoBehaviour {
 		}
 	}
 
+	// ShowCanvas fills in the texts
 	public void SetPopupHumanInfo(HumanController human, GameObject infoLocation) {
 		myHuman = human;
 		myInfoLocation = infoLocation;
-		UpdateInfo();
 	}
 
 	/// <summary>
@@ -52,9 +49,7 @@ public class HumanInfoPopup : MonoBehaviour {
 	}
 
 	public void SetHealthPercentage(float percentage) {
-		if (healthSlider) {
-			healthSlider.normalizedValue = percentage;
-		}
+		healthSlider.normalizedValue = percentage;
 	}
 
 	private void UpdateInfo() {

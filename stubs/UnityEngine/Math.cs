@@ -16,7 +16,6 @@ namespace UnityEngine {
 		}
 
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
@@ -31,9 +30,7 @@ namespace UnityEngine {
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
@@ -52,12 +49,6 @@ namespace UnityEngine {
 			this.x = x;
 			this.y = y;
 			this.z = z;
-		}
-
-		public Vector3(float x, float y) {
-			this.x = x;
-			this.y = y;
-			z = 0;
 		}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
@@ -245,9 +236,6 @@ namespace UnityEngine {
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1) {
-		}
-
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
 
@@ -268,12 +256,9 @@ namespace UnityEngine {
 		}
 
 		// Left and bottom edges are inside, right and top edges are not.
+		// A Vector3 is taken as its Vector2 (z dropped).
 		public bool Contains(Vector2 p) {
 			return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
-		}
-
-		public bool Contains(Vector3 p) {
-			return Contains(new Vector2(p.x, p.y));
 		}
 
 		public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
@@ -308,8 +293,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public static float value { get { return (float)rng.NextDouble(); } }
-
 		// Both ends can come out.
 		public static float Range(float min, float max) {
 			return min + (float)rng.NextDouble() * (max - min);
@@ -335,25 +318,10 @@ namespace UnityEngine {
 			{ "Obstacle", 8 },
 		};
 
-		int mask;
-
-		public int value {
-			get { return mask; }
-			set { mask = value; }
-		}
-
 		// -1 for a name that is not in the table, as in Unity.
 		public static int NameToLayer(string layerName) {
 			int layer;
 			return layerName != null && layers.TryGetValue(layerName, out layer) ? layer : -1;
-		}
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-
-		public static implicit operator LayerMask(int i) {
-			LayerMask m = new LayerMask();
-			m.mask = i;
-			return m;
 		}
 	}
 }

@@ -68,22 +68,15 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) {
+		// 0 for a key that is not set (or set as another type).
+		public static int GetInt(string key) {
 			object v;
-			return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+			return values.TryGetValue(key, out v) && v is int ? (int)v : 0;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0); }
-		public static float GetFloat(string key, float defaultValue) {
+		public static float GetFloat(string key) {
 			object v;
-			return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) {
-			object v;
-			return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
+			return values.TryGetValue(key, out v) && v is float ? (float)v : 0;
 		}
 
 		public static void SetInt(string key, int value) { values[key] = value; }
@@ -148,27 +141,19 @@ namespace UnityEngine {
 	public enum TouchPhase {
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch {
-		int finger;
 		Vector2 pos;
-		Vector2 delta;
 		TouchPhase touchPhase;
 
-		internal Touch(int finger, Vector2 pos, Vector2 delta, TouchPhase phase) {
-			this.finger = finger;
+		internal Touch(Vector2 pos, TouchPhase phase) {
 			this.pos = pos;
-			this.delta = delta;
 			touchPhase = phase;
 		}
 
-		public int fingerId { get { return finger; } }
 		public Vector2 position { get { return pos; } }
-		public Vector2 deltaPosition { get { return delta; } }
 		public TouchPhase phase { get { return touchPhase; } }
 	}
 
@@ -183,7 +168,6 @@ namespace UnityEngine {
 
 		public static Vector3 mousePosition { get { return mouse; } }
 
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
@@ -193,10 +177,6 @@ namespace UnityEngine {
 
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-
-		public static Touch GetTouch(int index) {
-			return touchList[index];
-		}
 
 		internal static void Set(Vector2 mousePos, bool isHeld, bool isDown, bool isUp, Touch[] frameTouches) {
 			mouse = new Vector3(mousePos.x, mousePos.y, 0);
@@ -376,9 +356,6 @@ namespace UnityEngine {
 			playing = false;
 		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
-		}
-
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) {
 		}
 	}
@@ -392,6 +369,5 @@ namespace UnityEngine {
 	}
 
 	public class GUIText : Behaviour {
-		public string text = "";
 	}
 }

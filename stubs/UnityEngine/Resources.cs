@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 using UnityEngine.Events;
 
@@ -45,11 +44,7 @@ namespace UnityEngine {
 
 		// For a component type, the prefab's component of that type.
 		public static T Load<T>(string path) where T : Object {
-			return (T)Load(path, typeof(T));
-		}
-
-		public static Object Load(string path, Type systemTypeInstance) {
-			return Adapt(Load(path), systemTypeInstance);
+			return (T)Adapt(Load(path), typeof(T));
 		}
 
 		// Everything under the folder, in the order of the file paths.
@@ -111,7 +106,7 @@ namespace UnityEngine {
 						ctx.Warn("no asset type " + typeEl.GetString());
 						return null;
 					}
-					Object asset = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : (Object)Activator.CreateInstance(t, true);
+					Object asset = (Object)Activator.CreateInstance(t, true);
 					asset.objName = fileName;
 					cache[path] = asset;
 					SetFields(asset, top, ctx);
@@ -311,24 +306,6 @@ namespace UnityEngine {
 				float[] a = Floats(v, 4);
 				return new Color(a[0], a[1], a[2], v.GetArrayLength() > 3 ? a[3] : 1);
 			}
-			if (t == typeof(Rect)) {
-				float[] a = Floats(v, 4);
-				return new Rect(a[0], a[1], a[2], a[3]);
-			}
-			if (t == typeof(LayerMask)) {
-				if (v.ValueKind == JsonValueKind.Number) {
-					return (LayerMask)v.GetInt32();
-				}
-				// A layer name, or a list of them.
-				if (v.ValueKind == JsonValueKind.String) {
-					return (LayerMask)(1 << LayerMask.NameToLayer(v.GetString()));
-				}
-				int mask = 0;
-				foreach (JsonElement n in v.EnumerateArray()) {
-					mask |= 1 << LayerMask.NameToLayer(n.GetString());
-				}
-				return (LayerMask)mask;
-			}
 			if (typeof(Object).IsAssignableFrom(t)) {
 				return Reference(v.GetString(), t, ctx);
 			}
@@ -351,8 +328,7 @@ namespace UnityEngine {
 			}
 			if (v.ValueKind == JsonValueKind.Object) {
 				// A plain [Serializable] class or struct, field by field.
-				object obj = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-					? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+				object obj = Cloner.Create(t);
 				SetFields(obj, v, ctx);
 				return obj;
 			}
@@ -406,13 +382,10 @@ namespace UnityEngine {
 			if (t == typeof(GameObject)) {
 				return go;
 			}
-			Component c = go.GetComponent(t);
-			if (c == null) {
-				List<Component> found = new List<Component>();
-				go.Collect(t, true, true, found);
-				c = found.Count > 0 ? found[0] : null;
-			}
-			return c;
+			// the object's own components come first, then its children's
+			List<Component> found = new List<Component>();
+			go.Collect(t, true, true, found);
+			return found.Count > 0 ? found[0] : null;
 		}
 
 		// ---- component types by name
