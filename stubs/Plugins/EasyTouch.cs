@@ -12,7 +12,7 @@ public class EasyTouch : MonoBehaviour {
 	public static event GestureHandler On_PinchOut;
 
 	// A press that moves no more than this many pixels from where it started is a tap, not a drag.
-	public float dragThreshold = 5f;
+	const float DragThreshold = 5f;
 
 	bool pressed;
 	bool dragging;
@@ -55,7 +55,7 @@ public class EasyTouch : MonoBehaviour {
 		if (!pressed) {
 			return;
 		}
-		if (!dragging && Distance(startPos, pos) > dragThreshold) {
+		if (!dragging && Distance(startPos, pos) > DragThreshold) {
 			dragging = true;
 		}
 		if (pos.x != lastPos.x || pos.y != lastPos.y) {

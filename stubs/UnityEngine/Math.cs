@@ -282,15 +282,10 @@ namespace UnityEngine {
 
 	public static class Random {
 		static System.Random rng = new System.Random();
-		static int currentSeed;
 
 		// Setting the seed makes the following numbers repeatable.
 		public static int seed {
-			get { return currentSeed; }
-			set {
-				currentSeed = value;
-				rng = new System.Random(value);
-			}
+			set { rng = new System.Random(value); }
 		}
 
 		// Both ends can come out.

@@ -83,11 +83,10 @@ namespace UnityEngine {
 	public class Rigidbody2D : Component {
 		public Vector2 velocity;
 		public float gravityScale = 1;
-		public float mass = 1;
 		public bool isKinematic;
 
 		public void AddForce(Vector2 force) {
-			velocity += force / mass * Time.fixedDeltaTime;
+			velocity += force * Time.fixedDeltaTime;
 		}
 	}
 
