@@ -118,7 +118,16 @@ public static class Levels {
 	// Cameras, camera nodes with their scene buttons, the managers, the walkable area and the
 	// background; nodeXs left to right, the camera starting at nodeXs[start].
 	static void Common(float[] nodeXs, int start) {
-		// The game manager first: scripts that wake before it find it through GameManager.instance.
+		// The input manager starts first, so that it has found its panels when the game manager's
+		// Start rewards a newly visited level.
+		GameObject input = Make("InputManager", Vector3.zero);
+		InputManager inputManager = input.AddComponent<InputManager>();
+		// The work-site cursor shown while a build site is chosen.
+		GameObject cursor = Make("SelectionCursor", new Vector3(0, 0, 1), input);
+		cursor.AddComponent<SpriteRenderer>();
+		inputManager.SelectionCursor = cursor;
+
+		// The game manager next: scripts that wake before it find it through GameManager.instance.
 		GameObject gm = Make("GameManager", Vector3.zero);
 		GameManager manager = gm.AddComponent<GameManager>();
 		manager.achievements = Achievements();
@@ -134,7 +143,8 @@ public static class Levels {
 		hudCam.orthographicSize = OrthoSize;
 		hudCam.depth = 1;
 
-		// Scene buttons: a strip across the top of the HUD view, one per camera node.
+		// Scene buttons: a strip across the top of the HUD view, one per camera node, each with its
+		// selected and deselected sprites (blank placeholders).
 		GameObject buttons = Make("SceneButtons", HudCameraPos + new Vector3(0, 6.5f, 0));
 		buttons.AddComponent<SceneButtonManager>();
 		for (int i = 0; i < nodeXs.Length; i++) {
@@ -147,15 +157,11 @@ public static class Levels {
 			GameObject b = Make("SceneButton" + (i + 1), new Vector3(x, 0, 0), buttons);
 			b.AddComponent<SpriteRenderer>();
 			Box(b, 1.8f, 0.9f);
-			b.AddComponent<SceneButton>().CameraNodeName = nodeName;
+			SceneButton sceneButton = b.AddComponent<SceneButton>();
+			sceneButton.CameraNodeName = nodeName;
+			sceneButton.ButtonSelected = Resources.Load<Sprite>("UI/Sprites/scene_button_selected");
+			sceneButton.ButtonDeselected = Resources.Load<Sprite>("UI/Sprites/scene_button_deselected");
 		}
-
-		GameObject input = Make("InputManager", Vector3.zero);
-		InputManager inputManager = input.AddComponent<InputManager>();
-		// The work-site cursor shown while a build site is chosen.
-		GameObject cursor = Make("SelectionCursor", new Vector3(0, 0, 1), input);
-		cursor.AddComponent<SpriteRenderer>();
-		inputManager.SelectionCursor = cursor;
 
 		CommandMenuWithCategories();
 

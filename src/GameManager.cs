@@ -231,12 +231,12 @@ public class GameManager : MonoBehaviour {
 		// computed only after humans and props exist.
 		LoadGameData();
 		
-		CheckLevelsVisited();
-		
 		cameraNodes = FindObjectsOfType(typeof(CameraNode)) as CameraNode[];
 		myInputManager = FindObjectOfType(typeof(InputManager)) as InputManager;
 		myCommandMenu = FindObjectOfType (typeof(CommandMenu)) as CommandMenu;
 		myHudManager = FindObjectOfType(typeof(HudManager)) as HudManager;
+		
+		CheckLevelsVisited();
 		
 		Vector3 cameraPos = myCameraController.GetStartingCameraPosition();
 		cameraPos.z = 0;

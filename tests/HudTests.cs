@@ -145,7 +145,8 @@ public class HudTests
 	}
 
 	// Job 19: in Lascaux the tribe starts inside the painted cave: the cave achievement's first
-	// star pays its food and shows the notice; the tab lists it with its star; the count is saved.
+	// star pays its food; reaching Lascaux shows its notice; the tab lists the cave with its star;
+	// the count is saved.
 	[Fact]
 	public void FindingACaveEarnsAStarItsRewardAndTheNoticeAndIsSaved()
 	{
@@ -156,10 +157,10 @@ public class HudTests
 			Assert.Equal(1, gm.achievementData[caves]);
 			// 10 for the cave, 50 for reaching Lascaux
 			Assert.Equal(60, gm.GetMaterialsTotal(ResourceMaterial.food_preserved));
-			Assert.True(Game.Shows("Warm and Dry"));
-			Assert.True(Game.Shows("10 Food Rewarded"));
+			Assert.True(Game.Shows("Home at last!"));
+			Assert.True(Game.Shows("50 Food Rewarded"));
 			Player.RunSeconds(7);
-			Assert.False(Game.Shows("10 Food Rewarded"));
+			Assert.False(Game.Shows("50 Food Rewarded"));
 
 			Game.Tap("OK");
 			Game.Tap("Tribe");

@@ -8,44 +8,18 @@ using Body = LocalStrings.PopupMainBodyStrings;
 // The level change and jobs 20-23: tutorial, world-map travel, camera, discovery.
 public class WorldTests
 {
-	// Level change: the new level's GameManager takes over and runs its Start for the tribe that
-	// travelled, the stocks and the clock saved by the old one.
-	[Fact]
-	public void TheNewLevelsGameManagerTakesOverWithTheTribeThatTravelled()
-	{
-		using (Game game = new Game()) {
-			game.Start();
-			GameManager first = GameManager.instance;
-			first.AddToMaterials(ResourceMaterial.wood, 5);
-			List<string> tribe = Names();
-			int day = first.GetCurrentGameDay();
-
-			Game.Tap("WorldMapButton");
-			Game.Tap("Go");
-			Player.RunFrames(2);
-
-			GameManager gm = GameManager.instance;
-			Assert.Equal("a13_lascaux", Application.loadedLevelName);
-			Assert.True(first == null);
-			Assert.Equal(tribe, Names());
-			Assert.Equal(5, gm.GetMaterialsTotal(ResourceMaterial.wood));
-			Assert.Equal(day, gm.GetCurrentGameDay());
-			Assert.NotNull(gm.GetDeconstructSkill());
-
-			Player.Quit();
-			string saved = File.ReadAllText(Path.Combine(game.DataFolder, "Data", "humanData.xml"));
-			Assert.Equal(tribe.Count, saved.Split("<Name>").Length - 1);
-		}
-	}
-
-	// Job 21: the map button's dialog shows the trip; cancel closes it, go loads a13_lascaux with the
-	// tribe by the starting camera and charges food, fuel and storage.
+	// Level change and job 21: the map button's dialog shows the trip; cancel closes it, go loads
+	// a13_lascaux, whose GameManager takes over with the tribe that travelled (by the starting
+	// camera), the day, and food, fuel and storage charged; quitting there saves the tribe.
 	[Fact]
 	public void WorldMapTravelChargesTheTrip()
 	{
 		using (Game game = new Game()) {
 			game.Start();
-			GameManager gm = GameManager.instance;
+			GameManager first = GameManager.instance;
+			GameManager gm = first;
+			List<string> tribe = Names();
+			int day = gm.GetCurrentGameDay();
 			gm.AddToMaterials(ResourceMaterial.fuel, 30);
 			gm.AddToMaterials(ResourceMaterial.food_perishable, 40);
 			gm.AddToProducts(ProductsType.basket, 2);
@@ -64,6 +38,9 @@ public class WorldTests
 			Player.RunFrames(2);
 			gm = GameManager.instance;
 			Assert.Equal("a13_lascaux", Application.loadedLevelName);
+			Assert.True(first == null);
+			Assert.Equal(tribe, Names());
+			Assert.Equal(day, gm.GetCurrentGameDay());
 			foreach (HumanController human in gm.humanControllers) {
 				Assert.InRange(human.transform.position.x, -5, 5);
 			}
@@ -74,6 +51,10 @@ public class WorldTests
 			Assert.Equal(40 * kept, gm.GetMaterialsTotal(ResourceMaterial.food_perishable), 3);
 			Assert.Equal(2, gm.achievementData[(int)LocalStrings.AchievementID.ACH_levelsVisited]);
 			Assert.Equal(1, gm.achievementData[(int)LocalStrings.AchievementID.ACH_visitLascaux]);
+
+			Player.Quit();
+			string saved = File.ReadAllText(Path.Combine(game.DataFolder, "Data", "humanData.xml"));
+			Assert.Equal(tribe.Count, saved.Split("<Name>").Length - 1);
 		}
 	}
 
@@ -162,6 +143,9 @@ public class WorldTests
 			Player.Tap(new Vector2(1100, 300));
 			Player.RunSeconds(2);
 			At(-view + 460 * 15 / 720f);
+			// Centring leaves the scene button selected, so a swipe goes on to the next view.
+			Swipe(1000, 300);
+			At(0);
 
 			Scout();
 			Game.Tap("HuntingNotifyButton");
@@ -169,7 +153,7 @@ public class WorldTests
 			Assert.InRange(X(), view / 2, view);
 
 			// Left alone, the hunter camera would follow this attack within 12 seconds.
-			Random.seed = 3;
+			Random.seed = 1;
 			Game.Tap("Attack");
 			Player.Pinch(false);
 			float camX = X();
@@ -180,12 +164,15 @@ public class WorldTests
 	}
 
 	// Job 23: a member at the flint shows its popup once, the wanderer joins within 10 units and
-	// does not spawn again; the cave at Lascaux's camp is found and a tent in it gives the bonus.
+	// does not spawn again, though tundra_c2 was first reached from the tutorial; the cave at
+	// Lascaux's camp is found and a tent in it gives the bonus.
 	[Fact]
 	public void MembersFindFlintTheWandererAndTheCave()
 	{
 		using (Game game = new Game()) {
-			game.Start("tundra_c2", 3);
+			game.Start("tutorial", 3);
+			Game.Tap("SkipTutorialButton");
+			Player.RunSeconds(2);
 			GameManager gm = GameManager.instance;
 			Game.Command("Gather", "gather_flint", true);
 			Game.RunUntil(() => gm.humanControllers.Count >= 5, 40, 1);

@@ -7,14 +7,20 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public class Object {
+		// Objects count up from 1. Those that the host's level builder makes (not loaded resources)
+		// are numbered again from LevelIds at every load, so a level's objects get the same ids
+		// however that level was reached (HumanSpawner keys saves by them).
+		const int LevelIds = int.MinValue / 2;
 		static int lastId;
+		static int lastLevelId;
+		internal static bool numberingLevel;
 
-		internal readonly int id;
+		internal int id;
 		internal string objName = "";
 		internal bool destroyed;
 
 		public Object() {
-			id = ++lastId;
+			id = numberingLevel ? ++lastLevelId : ++lastId;
 		}
 
 		// A component shares the name of its GameObject.
@@ -40,10 +46,16 @@ namespace UnityEngine {
 			return id;
 		}
 
-		// A new start numbers objects from the beginning again, as a new process would, so a level
-		// built in the same order gives its objects the same ids (HumanSpawner keys saves by them).
-		internal static void ResetIds() {
-			lastId = 0;
+		// Called before a level is built: what is kept from an earlier load leaves the level numbers
+		// to the new one, so no two live objects share an id.
+		internal static void StartLevelIds(List<GameObject> kept, List<Component> keptComponents) {
+			lastLevelId = LevelIds;
+			foreach (GameObject go in kept) {
+				go.id = ++lastId;
+			}
+			foreach (Component c in keptComponents) {
+				c.id = ++lastId;
+			}
 		}
 
 		public override string ToString() {
@@ -83,7 +95,7 @@ namespace UnityEngine {
 		}
 
 		public override int GetHashCode() {
-			return id;
+			return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {

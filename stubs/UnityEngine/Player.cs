@@ -142,7 +142,6 @@ namespace UnityEngine {
 
 		static void Clear() {
 			World.Clear();
-			Object.ResetIds();
 			Time.Reset();
 			Input.Reset();
 			Physics2D.Reset();

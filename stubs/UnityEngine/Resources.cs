@@ -33,12 +33,18 @@ namespace UnityEngine {
 			if (!File.Exists(file)) {
 				return null;
 			}
+			// Read once and kept, so not numbered as the level's: whether it was read before a level
+			// is built must not change that level's ids.
+			bool numberingLevel = Object.numberingLevel;
+			Object.numberingLevel = false;
 			try {
 				return Read(path, file);
 			} catch (Exception e) {
 				Console.WriteLine("Resources/" + path + ": " + e.Message);
 				cache.Remove(path);
 				return null;
+			} finally {
+				Object.numberingLevel = numberingLevel;
 			}
 		}
 

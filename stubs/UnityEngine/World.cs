@@ -429,18 +429,21 @@ namespace UnityEngine {
 				}
 			}
 			Purge();
+			Object.StartLevelIds(objects, components);
 			Application.levelName = name;
 			Time.levelStart = Time.time;
 			if (levelBuilder == null) {
 				Console.WriteLine("No level builder set: level '" + name + "' is empty.");
 			} else {
 				building = true;
+				Object.numberingLevel = true;
 				try {
 					levelBuilder(name);
 				} catch (Exception e) {
 					Report(e);
 				} finally {
 					building = false;
+					Object.numberingLevel = false;
 				}
 			}
 			WakeAll();
