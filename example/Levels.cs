@@ -147,6 +147,8 @@ public static class Levels {
 		// selected and deselected sprites (blank placeholders).
 		GameObject buttons = Make("SceneButtons", HudCameraPos + new Vector3(0, 6.5f, 0));
 		buttons.AddComponent<SceneButtonManager>();
+		Sprite selected = Resources.Load<Sprite>("UI/Sprites/scene_button_selected");
+		Sprite deselected = Resources.Load<Sprite>("UI/Sprites/scene_button_deselected");
 		for (int i = 0; i < nodeXs.Length; i++) {
 			string nodeName = "CameraNode" + (i + 1);
 			GameObject node = Make(nodeName, new Vector3(nodeXs[i], 0, CameraZ));
@@ -159,8 +161,8 @@ public static class Levels {
 			Box(b, 1.8f, 0.9f);
 			SceneButton sceneButton = b.AddComponent<SceneButton>();
 			sceneButton.CameraNodeName = nodeName;
-			sceneButton.ButtonSelected = Resources.Load<Sprite>("UI/Sprites/scene_button_selected");
-			sceneButton.ButtonDeselected = Resources.Load<Sprite>("UI/Sprites/scene_button_deselected");
+			sceneButton.ButtonSelected = selected;
+			sceneButton.ButtonDeselected = deselected;
 		}
 
 		CommandMenuWithCategories();
