@@ -628,6 +628,8 @@ public class AnimalController : FPObject {
 
     private void PlayOneShotAnim(string oneShot) {
         if (myAnimator) { 
+            // one subscription at a time, however many one-shots are queued
+            myAnimator.state.Complete -= OneShotAnimationCompleteHandler;
             myAnimator.state.Complete += OneShotAnimationCompleteHandler;
             myAnimator.state.AddAnimation(1, oneShot, false, -0.1f);
             myAnimator.skeleton.SetBonesToSetupPose();
@@ -654,8 +656,8 @@ public class AnimalController : FPObject {
                 playingDamageAnim = false;
             }
 
-            // The handler removes itself each time; PlayOneShotAnim adds it again on every call,
-            // so two one-shots queued together fire it twice but only one is removed here.
+            // The handler removes itself each time; PlayOneShotAnim adds it again for the next
+            // one-shot.
             myAnimator.state.Complete -= OneShotAnimationCompleteHandler;
             // nextState was set by whoever queued the one-shot, such as attackWait after an attack
             // or flee after damage, and it is applied only once the animation ends.

@@ -100,8 +100,7 @@ public class CameraController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A repeated selection sort on x; nodes sharing an exact x position are skipped, which leaves
-	/// null slots in the array.
+	/// A repeated selection sort on x; nodes sharing an exact x position follow one another.
 	/// </summary>
 	private void SortCameraNodes()
 	{
@@ -124,13 +123,14 @@ public class CameraController : MonoBehaviour
 		// now go through and find the rest in order
 		for (int j=1; j<myCameraNodes.Length; j++)
 		{
-			// Each pass picks the smallest x strictly greater than the previous pick.
+			// Each pass picks the smallest x not less than the previous pick, among the nodes not
+			// yet picked.
 			float valuePos = float.MaxValue;
 			foreach (CameraNode thiscameranode in prevcamnodes)
 			{
 				if (thiscameranode.transform.position.x < valuePos)
 				{
-					if (thiscameranode.transform.position.x > xPos)
+					if (thiscameranode.transform.position.x >= xPos && System.Array.IndexOf(myCameraNodes, thiscameranode, 0, j) < 0)
 					{
 						valuePos = thiscameranode.transform.position.x;
 						myCameraNodes[j] = thiscameranode;

@@ -308,8 +308,9 @@ public class CommandButton : FPObject {
 		}
 		else
 		{
-			// A second tap while the countdown runs hides the help early, but the old countdown
-			// keeps running.
+			// A countdown left from an earlier opening is stopped, so each opening shows for its
+			// own five seconds.
+			StopAllCoroutines();
 			StartCoroutine(DisappearCountdown());
 			// The menu is told which help panel is open before it is shown.
 			myCommandMenu.DisplayingHelpText(HelpInfoObject);

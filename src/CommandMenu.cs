@@ -578,8 +578,10 @@ public class CommandMenu : MonoBehaviour {
 	public ArrayList GetLearnableSkillsForType(SkillType thisType){
 		ArrayList learnableSkills = new ArrayList();
 		// check all skills
-		foreach(GameObject thisPrefab in Skills){
-			SkillData thisSkill = thisPrefab.GetComponent<SkillData>();
+		foreach(Object thisObject in Skills){
+			// as in AddSkills, an asset in the folder that is not a GameObject is passed over
+			GameObject thisPrefab = thisObject as GameObject;
+			SkillData thisSkill = thisPrefab ? thisPrefab.GetComponent<SkillData>() : null;
 			// if we find a matching skill that can be lerned
 			if (thisSkill && thisSkill.type == thisType && thisSkill.learnable){
 				// add to the list

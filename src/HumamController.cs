@@ -2043,6 +2043,13 @@ public class HumanController : FPObject
 			thisObject = myGameManager.FindPropType(thisSkill.requiredProp);
 		}
 		
+		// No free prop: with no path the building state sends the human back to idle, and the
+		// materials are refunded.
+		if (!thisObject) {
+			if (path != null) path.Clear();
+			return;
+		}
+
 		if (thisSkill.requiredProp == PropsType.prop_fire && thisObject) {
 			// The chosen fire is marked as cooking and linked both ways with the new resource, so
 			// collecting the food can clear the mark.
@@ -2071,7 +2078,6 @@ public class HumanController : FPObject
 
 		// Set up the points to move between
 		startMarker = transform.position;
-		// thisObject must be found here; the code goes on to read its position.
 		endMarker = thisObject.transform.position;
 		
 		Vector3 targetDir = startMarker - endMarker;
@@ -2378,9 +2384,9 @@ public class HumanController : FPObject
 					{
 						Vector3 scaleAdjIn = CraftingObjectBaseScale;
 						float scaleValIn = 0.45f / relativePos.y;
-						scaleAdjIn.x = scaleValIn;
-						scaleAdjIn.y = scaleValIn;
-						scaleAdjIn.z = scaleValIn;
+						scaleAdjIn.x *= scaleValIn;
+						scaleAdjIn.y *= scaleValIn;
+						scaleAdjIn.z *= scaleValIn;
 						CraftingObject.transform.localScale = scaleAdjIn;
 					}
 					
@@ -2554,8 +2560,6 @@ public class HumanController : FPObject
 
 	public void DoSkill(SkillData thisSkill, ResourceInfo thisResource)
 	{
-		CurrentSkill = myHumanInfo.GetSkillData(thisSkill);
-
 		if (thisSkill.type == SkillType.Gather)
 		{
 			GatherCommand(thisSkill, thisResource);
@@ -2576,6 +2580,8 @@ public class HumanController : FPObject
 		{
 			TendCommand(thisSkill, thisResource);
 		}
+		// Set after the command, so the task it interrupted is rolled back under its own skill.
+		CurrentSkill = myHumanInfo.GetSkillData(thisSkill);
 	}
 	
 	public void DoHuntingSearchSkill(bool searchRight, SkillData thisSkill)
@@ -3420,8 +3426,7 @@ public class HumanController : FPObject
 	{
 		AnimalController carcass = null;
 		AnimalController[] animals = FindObjectsOfType(typeof(AnimalController)) as AnimalController[];
-		// Requires more than one animal in the scene; otherwise no carcass is returned.
-		if (animals != null && animals.Length > 1)
+		if (animals != null && animals.Length > 0)
 		{
 			float thisDist = float.MaxValue;
 			foreach (AnimalController animal in animals)
@@ -4291,8 +4296,9 @@ public class HumanController : FPObject
 	// death stuff =================================================================================
 	private void SetDeath()
 	{
-		// The state is assigned directly instead of through SetHumanState. This skips the cleanup
-		// and any Start routine for the new state.
+		// The task in progress is rolled back first, then the state is assigned directly instead
+		// of through SetHumanState, which skips any Start routine for the new state.
+		OldStateCleanup();
 		myState = HumanState.death;
 		hunterCamUpdates = false;
 

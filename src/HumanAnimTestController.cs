@@ -54,7 +54,7 @@ public class HumanAnimTestController : MonoBehaviour
 			// the timing from zero.
 			float distanceCovered = (Time.time - this.startTime) * this.moveSpeed;
 			// A zero-length journey would divide by zero below, so a click on the character's own
-			// spot moves nothing and never returns to Idle here.
+			// spot moves nothing and stops on Idle at once.
 			if (this.journeyLength > 0)
 			{
 				float fractionOfJourney = distanceCovered / this.journeyLength;
@@ -69,6 +69,11 @@ public class HumanAnimTestController : MonoBehaviour
 					this.moveSpeed = 0.0f;
 					this.SetAnimState("Idle");
 				}
+			}
+			else
+			{
+				this.moveSpeed = 0.0f;
+				this.SetAnimState("Idle");
 			}
 			
 			//Rotate while walking
@@ -92,9 +97,8 @@ public class HumanAnimTestController : MonoBehaviour
 	//animation function
 	void SetAnimState(string newState)
 	{
-		// AddAnimation queues the clip on track 0 after the current one instead of replacing it,
-		// with looping on.
-		this.myAnimator.state.AddAnimation(0, newState, true, 0.0f);
+		// The clip replaces the current one on track 0 at once, with looping on.
+		this.myAnimator.state.SetAnimation(0, newState, true);
 	}
 
 	void OnTriggerEnter2D(Collider2D other)
@@ -163,9 +167,8 @@ public class HumanAnimTestController : MonoBehaviour
 		
 		if (this.mouseClicks >= 1)
 		{
-			// This adds the fixed step, not the frame time, so the 0.4 window follows the count of
-			// frames rather than real time.
-			this.mouseTimer += Time.fixedDeltaTime;
+			// The frame time is added, so the 0.4 window is in seconds at any frame rate.
+			this.mouseTimer += Time.deltaTime;
 			
 			// A second click after the window still gives only one single click, because both
 			// counts are cleared.
@@ -190,7 +193,7 @@ public class HumanAnimTestController : MonoBehaviour
 			}
 			
 			// When only one click has come, it is acted on only after the window ends, so a single
-			// click always lags by about 0.4 of timer units.
+			// click always lags by about 0.4 seconds.
 			if (this.mouseTimer > this.mouseTimerLimit)
 			{
 				Debug.Log("Single Click");

@@ -84,7 +84,10 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             if (spearButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.spear) {
 					// Returns the old weapon before taking the new one; a sling maps to none, so
-					// nothing is returned for it.
+					// nothing is returned for it, and a bow gives back its arrow too.
+					if (myHuman.GetWeapon () == WeaponType.bow) {
+						myPanel.ReturnWeaponType (ProductsType.arrow);
+					}
 					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
                     myPanel.UseWeaponType (ProductsType.spear);
                 }
@@ -97,6 +100,9 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             myHuman.StatusDisplayMyInfo();
             if (throwerButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.spearThrower) {
+					if (myHuman.GetWeapon () == WeaponType.bow) {
+						myPanel.ReturnWeaponType (ProductsType.arrow);
+					}
 					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
 					myPanel.UseWeaponType (ProductsType.spear_thrower);
                 }
@@ -109,10 +115,10 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             myHuman.StatusDisplayMyInfo();
             if (bowButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.bow) {
-					// Only the bow itself is taken here, unlike SetHuman which also takes an
-					// arrow.
+					// As in SetHuman, the bow is taken with an arrow.
 					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
                     myPanel.UseWeaponType (ProductsType.bow);
+                    myPanel.UseWeaponType (ProductsType.arrow);
                 }
                 myHuman.SetWeapon (WeaponType.bow);
             }
@@ -122,8 +128,12 @@ public class HumanSelectHuntingCell : MonoBehaviour {
         if (myHuman) {
             myHuman.StatusDisplayMyInfo();
             if (slingButton.isOn) {
-                // Sling takes nothing from stock, so only the previous weapon is returned.
+                // Sling takes nothing from stock, so only the previous weapon (a bow with its
+                // arrow) is returned.
                 if (myHuman.GetWeapon () != WeaponType.sling) {
+					if (myHuman.GetWeapon () == WeaponType.bow) {
+						myPanel.ReturnWeaponType (ProductsType.arrow);
+					}
 					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
                 }
                 myHuman.SetWeapon (WeaponType.sling);

@@ -78,9 +78,7 @@ public class HumanSpawner : MonoBehaviour
 				// Population - any human in the list
 				if (checkPopulation && GameManager.instance.humanControllers.Count < populationLessThan)
 				{
-					// The population rule reuses the gender pick, so it spawns the first character
-					// of the configured sex, not any character.
-					SpawnHumanGender();			// Spawn any
+					SpawnHuman();			// Spawn any
 					return;
 				}
 				// Gender

@@ -38,6 +38,13 @@ public class InventoryCell : MonoBehaviour
         }
     }
 
+    // Deactivating the cell halts the countdown, so the tooltip is put away here instead.
+    void OnDisable ()
+    {
+        displayingTooltip = false;
+        buttonText.gameObject.SetActive(false);
+    }
+
     IEnumerator DisappearCountdown()
     {
         float duration = 3.0f;

@@ -28,7 +28,7 @@ public class ResourceConsumer : MonoBehaviour {
 	void Update () 
 	{
 		//slow this guy down to time scale
-		counter += Time.deltaTime / GameManager.instance.gameTimeFactor;
+		counter += Time.deltaTime * GameManager.instance.gameTimeFactor;
 		
 		if (counter > adjustedTimeInterval)
 		{

@@ -61,9 +61,9 @@ public class ResourceSpawner : MonoBehaviour
 		
 		myResource = Instantiate(resourcePrefabs[index], transform.position, Quaternion.identity) as ResourceInfo;
 		myResource.SetSpawner(this);
-		SetScaleAndSorting();
 		
 		myResourceSpriteRenderer = myResource.gameObject.GetComponent<SpriteRenderer>();
+		SetScaleAndSorting();
 		if (myResourceSpriteRenderer)
 		{
 			if (myResourceSpriteRenderer.sortingLayerName != "trees")
@@ -81,8 +81,9 @@ public class ResourceSpawner : MonoBehaviour
 			}
 			else
 			{
-				// Trees use sorting layer 7 and the same height-based draw order as ResourceInfo.
-				myResourceSpriteRenderer.sortingLayerID = 7;
+				// Trees use the trees sorting layer and the same height-based draw order as
+				// ResourceInfo.
+				myResourceSpriteRenderer.sortingLayerName = "trees";
 				if (float.IsNaN(viewPos.y) == false)
 				{
 					myResourceSpriteRenderer.sortingOrder = (int)((1 - viewPos.y) * 10000);

@@ -136,6 +136,15 @@ public class HudTests
 			Assert.Equal("fish", fish.buttonText.text);
 			Player.RunSeconds(3.5f);
 			Assert.False(fish.buttonText.gameObject.activeInHierarchy);
+
+			// closed while the name shows: reopened, the name is gone and a tap shows it again
+			Game.Tap("fish");
+			Game.Tap("Close");
+			Game.Tap("Inventory");
+			Player.RunSeconds(3.5f);
+			Assert.False(fish.buttonText.gameObject.activeInHierarchy, "the name stayed after the panel closed");
+			Game.Tap("fish");
+			Assert.True(fish.buttonText.gameObject.activeInHierarchy);
 		}
 	}
 

@@ -69,6 +69,8 @@ public class HuntingTests
 			// he still holds a spear thrower the tribe has none of; the stock has one spear, one use from wearing out
 			hunter.SetWeapon(WeaponType.spearThrower);
 			gm.AddToProducts(ProductsType.spear, 1);
+			gm.AddToProducts(ProductsType.bow, 1);
+			gm.AddToProducts(ProductsType.arrow, 1);
 			gm.spearUses = gm.spearUsesMax - 1;
 
 			Sight();
@@ -78,8 +80,12 @@ public class HuntingTests
 			HumanSelectHuntingCell cell = Object.FindObjectOfType<HumanSelectHuntingCell>();
 			Assert.Equal(WeaponType.sling, hunter.GetWeapon());
 			Assert.False(cell.throwerButton.interactable, "a spear thrower offered from an empty stock");
+			Game.Tap("Bow");
+			Assert.Equal(WeaponType.bow, hunter.GetWeapon());
 			Game.Tap("Spear");
 			Assert.Equal(WeaponType.spear, hunter.GetWeapon());
+			// the bow went back with its arrow, so it can be picked again
+			Assert.True(cell.bowButton.interactable, "the bow's arrow was not given back");
 
 			// the target, then the hunter's spot: his cursor dragged toward it
 			AnimalController prey = hunter.myAnimalTarget;

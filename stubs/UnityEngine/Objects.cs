@@ -367,6 +367,10 @@ namespace UnityEngine {
 			return World.StartCoroutine(this, routine);
 		}
 
+		public void StopAllCoroutines() {
+			World.StopCoroutines(this);
+		}
+
 		public static void print(object message) {
 			Debug.Log(message);
 		}

@@ -210,6 +210,14 @@ namespace UnityEngine {
 			return co;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner) {
+			foreach (Coroutine co in coroutines) {
+				if (co.owner == owner) {
+					co.done = true;
+				}
+			}
+		}
+
 		// Runs the coroutine to its next wait. null, 0 or any other value waits one frame; an
 		// IEnumerator runs nested; a Coroutine is waited for.
 		static void Step(Coroutine co) {
