@@ -2050,7 +2050,7 @@ public class HumanController : FPObject
 			return;
 		}
 
-		if (thisSkill.requiredProp == PropsType.prop_fire && thisObject) {
+		if (thisSkill.requiredProp == PropsType.prop_fire) {
 			// The chosen fire is marked as cooking and linked both ways with the new resource, so
 			// collecting the food can clear the mark.
 			PropResourceInfo = thisObject.GetComponent<ResourceInfo> ();
