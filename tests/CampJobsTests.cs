@@ -5,7 +5,7 @@ using Xunit;
 // player drives them (stocks given through GameManager where the job starts from a stock).
 public class CampJobsTests
 {
-	// Job 5: each category opens its commands (locked props greyed), a resource opens its own,
+	// Each category opens its commands (locked props greyed), a resource opens its own,
 	// and a help button shows the command's help for 5 s.
 	[Fact]
 	public void CategoriesAndResourcesShowTheirCommandsWithHelp()
@@ -39,7 +39,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 5: a command short of materials, a prop, a tool or a skilled member shows its notice
+	// A command short of materials, a prop, a tool or a skilled member shows its notice
 	// and sends no one.
 	[Fact]
 	public void CommandsShortOfSomethingShowTheirNoticeInstead()
@@ -72,7 +72,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 6: from the Gather menu and from a resource's own command, only idle members can be
+	// From the Gather menu and from a resource's own command, only idle members can be
 	// chosen; each walks to the nearest resource of its kind, gathers and brings its amount back.
 	[Fact]
 	public void GatherBringsBackFoodAndWoodFromTheNearestResources()
@@ -122,7 +122,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 7: the fire stands where the player tapped and counts for heat; a tent moves the camp to
+	// The fire stands where the player tapped and counts for heat; a tent moves the camp to
 	// its view and gives shelter; the knapping area stays greyed until 10 flint unlock it.
 	[Fact]
 	public void BuildPlacesPropsWhereTappedAndUnlocksByStock()
@@ -168,7 +168,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 8: at the knapping area, Craft Spear from the Craft menu makes a spear of wood and flint.
+	// At the knapping area, Craft Spear from the Craft menu makes a spear of wood and flint.
 	[Fact]
 	public void CraftAtTheKnappingAreaMakesASpear()
 	{
@@ -194,7 +194,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 8: a craft from the prop's own commands; clothing is a material, not a product.
+	// A craft from the prop's own commands; clothing is a material, not a product.
 	[Fact]
 	public void CraftAtTheSewingAreaMakesClothing()
 	{
@@ -221,7 +221,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 9: a fire burns its fuel by the day and goes low when it runs out (the low-fire popup
+	// A fire burns its fuel by the day and goes low when it runs out (the low-fire popup
 	// once); Tend Fire at the fire restarts it with fuel.
 	[Fact]
 	public void FireGoesLowWithoutFuelAndTendingRestartsIt()
@@ -255,7 +255,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 9: a tend walk cut short (no path to a fire on the edge of the walkable band) leaves
+	// A tend walk cut short (no path to a fire on the edge of the walkable band) leaves
 	// the fire standing and gives the fuel back.
 	[Fact]
 	public void TendingThatCannotReachTheFireLeavesItStanding()
@@ -282,7 +282,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 9: Cooking from the Tend menu is done at the cook rack on the fire: raw meat becomes
+	// Cooking from the Tend menu is done at the cook rack on the fire: raw meat becomes
 	// preserved food.
 	[Fact]
 	public void CookingFromTheTendMenuTurnsRawMeatIntoPreservedFood()
@@ -309,7 +309,7 @@ public class CampJobsTests
 		}
 	}
 
-	// Job 26: a prop (here one loaded from the save) taken down by Deconstruct leaves the level and
+	// A prop (here one loaded from the save) taken down by Deconstruct leaves the level and
 	// the game's props, and gives back its wood.
 	[Fact]
 	public void DeconstructTakesDownAPropAndReturnsItsMaterials()

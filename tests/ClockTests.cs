@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 2: the clock runs with the game; past hour 24 the day turns over at midnight.
+// The clock runs with the game; past hour 24 the day turns over at midnight.
 public class ClockTests
 {
 	[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 // tips, and the HUD, driven from the HUD's buttons and panels of the example's level.
 public class HudTests
 {
-	// Job 17: the tribe panel's skills tab → "Learn" → a teacher → go; after the skill's training
+	// The tribe panel's skills tab → "Learn" → a teacher → go; after the skill's training
 	// days the learner has it, and doing it earns experience and score.
 	[Fact]
 	public void TrainingTeachesASkillThatEarnsExperienceAndScore()
@@ -70,7 +70,7 @@ public class HudTests
 		}
 	}
 
-	// Job 4: the HUD's pause stops the clock, the humans, the animals and the fire; pressed again
+	// The HUD's pause stops the clock, the humans, the animals and the fire; pressed again
 	// the game goes on.
 	[Fact]
 	public void PauseStopsClockHumansAnimalsAndFireUntilPressedAgain()
@@ -110,7 +110,7 @@ public class HudTests
 		}
 	}
 
-	// Job 18: the HUD's inventory button lists every material and product with its count; a tap
+	// The HUD's inventory button lists every material and product with its count; a tap
 	// on a cell shows its name for 3 s.
 	[Fact]
 	public void InventoryListsEveryStockWithItsCountAndNamesATappedCell()
@@ -153,7 +153,7 @@ public class HudTests
 		return System.Array.Find(cells, c => c.gameObject.name == item);
 	}
 
-	// Job 19: in Lascaux the tribe starts inside the painted cave: the cave achievement's first
+	// In Lascaux the tribe starts inside the painted cave: the cave achievement's first
 	// star pays its food; reaching Lascaux shows its notice; the tab lists the cave with its star;
 	// the count is saved.
 	[Fact]
@@ -194,7 +194,7 @@ public class HudTests
 		}
 	}
 
-	// Job 24: the popups of a day are queued and shown one at a time, in order, each closed by a
+	// The popups of a day are queued and shown one at a time, in order, each closed by a
 	// tap; the tips line shows a tip from LocalStrings and changes every 15 s.
 	[Fact]
 	public void PopupsShowOneAtATimeInOrderAndTipsRotate()
@@ -230,7 +230,7 @@ public class HudTests
 		}
 	}
 
-	// Job 25: the HUD gauges follow the stocks; god mode toggles its label and stops damage; debug
+	// The HUD gauges follow the stocks; god mode toggles its label and stops damage; debug
 	// spawn adds a member at camp.
 	[Fact]
 	public void GaugesFollowStocksGodModeStopsDamageDebugSpawnAddsAMember()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 1: with no save, the tribe spawns from the level's markers, in camp, named and skilled.
+// With no save, the tribe spawns from the level's markers, in camp, named and skilled.
 public class NewGameTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Job 3: quitting saves the game; the next start in the same data folder brings it back.
+// Quitting saves the game; the next start in the same data folder brings it back.
 public class SaveLoadTests
 {
 	[Fact]

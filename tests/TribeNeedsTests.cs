@@ -6,7 +6,7 @@ using Body = LocalStrings.PopupMainBodyStrings;
 // Jobs 10 (heal), 11 (births and childcare) and 16 (weekly needs), played in tundra_c2.
 public class TribeNeedsTests
 {
-	// Job 10: with a healing bed built, the healer and the member most in need meet at the bed; health
+	// With a healing bed built, the healer and the member most in need meet at the bed; health
 	// rises to 100, the disease is cleared and the remedy is spent.
 	[Fact]
 	public void HealingBedHealsTheMemberMostInNeed()
@@ -50,7 +50,7 @@ public class TribeNeedsTests
 		}
 	}
 
-	// Job 11: on their birthdays, with a free tent, two women have babies; a carer picks one up and
+	// On their birthdays, with a free tent, two women have babies; a carer picks one up and
 	// carries it (and may not hunt); the other, left alone, dies (one popup); at four the carried one
 	// leaves its carer and walks with the tribe.
 	[Fact]
@@ -130,7 +130,7 @@ public class TribeNeedsTests
 		}
 	}
 
-	// Job 16: the weekly check feeds the tribe preserved food first, then perishable, then raw meat
+	// The weekly check feeds the tribe preserved food first, then perishable, then raw meat
 	// (marking who ate it raw, seniors and adults first, and rolling their disease), then spoils stocks.
 	[Fact]
 	public void TheWeeklyMealEatsInOrderThenStocksSpoil()
@@ -161,7 +161,7 @@ public class TribeNeedsTests
 		}
 	}
 
-	// Job 16: with no food, fire or tent the tribe starves and one falls ill from exposure; a week
+	// With no food, fire or tent the tribe starves and one falls ill from exposure; a week
 	// later the weekly damage kills the weakest (popup), the rest freeze, and the dead is gone from the
 	// tribe at the next midnight.
 	[Fact]

@@ -8,7 +8,7 @@ using Body = LocalStrings.PopupMainBodyStrings;
 // The level change and jobs 20-23: tutorial, world-map travel, camera, discovery.
 public class WorldTests
 {
-	// Level change and job 21: the map button's dialog shows the trip; cancel closes it, go loads
+	// Level change and world-map travel: the map button's dialog shows the trip; cancel closes it, go loads
 	// a13_lascaux, whose GameManager takes over with the tribe that travelled (by the starting
 	// camera), the day, and food, fuel and storage charged; quitting there saves the tribe.
 	[Fact]
@@ -58,7 +58,7 @@ public class WorldTests
 		}
 	}
 
-	// Job 20: popups in order, only the step's command shown, steps that wait for a selection, a
+	// Popups in order, only the step's command shown, steps that wait for a selection, a
 	// command or a sighting; the skip button loads tundra_c2 a second later, out of the tutorial.
 	[Fact]
 	public void TutorialLeadsStepByStepAndSkipLoadsTheFirstLevel()
@@ -115,7 +115,7 @@ public class WorldTests
 		}
 	}
 
-	// Job 22: swipes between camera nodes at full zoom-out, pinch zoom within the limits, scene
+	// Swipes between camera nodes at full zoom-out, pinch zoom within the limits, scene
 	// buttons, double tap to centre; the hunter camera goes to a sighting and a pinch cancels it.
 	[Fact]
 	public void CameraSwipesZoomsCentresAndFollowsTheHunters()
@@ -163,7 +163,7 @@ public class WorldTests
 		}
 	}
 
-	// Job 23: a member at the flint shows its popup once, the wanderer joins within 10 units and
+	// A member at the flint shows its popup once, the wanderer joins within 10 units and
 	// does not spawn again, though tundra_c2 was first reached from the tutorial; the cave at
 	// Lascaux's camp is found and a tent in it gives the bonus.
 	[Fact]
