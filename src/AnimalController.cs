@@ -809,8 +809,8 @@ public class AnimalController : FPObject {
 
             endMarker = myTarget.transform.position;
 
-            // Targets within 3 units are attacked on the spot with no path; the same 5-unit limit
-            // applies later in CheckAttackTransitions.
+            // Targets within 3 units are attacked on the spot with no path; after arrival,
+            // CheckAttackTransitions allows 5 units.
             if (Vector3.Distance(startMarker, endMarker) > 3.0f) {
                 // calculate a path or we're gonna walk through walls!
                 if (NavMesh2D.SceneHasNavmesh()) {
