@@ -265,16 +265,16 @@ public class HumanInfo : MonoBehaviour
 	// Return this skill's training days left
 	public int GetSkillDaysTrainingLeft(SkillData thisSkill)
 	{
-		int skillLevel = 0;
+		int daysLeft = 0;
 		foreach (SkillDataItem skillData in SkillsList)	
 		{
 			if (skillData.thisSkill == thisSkill)
 			{
-				skillLevel = skillData.TrainingDaysLeft;
+				daysLeft = skillData.TrainingDaysLeft;
 				break;
 			}
 		}
-		return skillLevel;
+		return daysLeft;
 	}
 	// Returns whether any skills are currently being trained
 	public bool IsTraining()
@@ -335,16 +335,16 @@ public class HumanInfo : MonoBehaviour
 	// Return this skill's teaching days left
 	public int GetSkillDaysTeachingLeft(SkillData thisSkill)
 	{
-		int skillLevel = 0;
+		int daysLeft = 0;
 		foreach (SkillDataItem skillData in SkillsList)	
 		{
 			if (skillData.thisSkill == thisSkill)	
 			{
 				// There is no break here, so with duplicate entries the last match wins.
-				skillLevel = skillData.TeachingDaysLeft;
+				daysLeft = skillData.TeachingDaysLeft;
 			}
 		}
-		return skillLevel;
+		return daysLeft;
 	}
 
 	// Decrement the skill counters for training, teaching etc.
