@@ -354,17 +354,15 @@ public class TutorialManager : MonoBehaviour {
 			}
 			else if(currentStep.UICanvasObjectTracker == UICanvasObjectID.HumanAmbushTarget)
 			{
-				// These getters need casts, so their return type is not GameObject; a value of
-				// another type would make the cast throw.
-				currentStep.UIObjectTracker = (GameObject)GameManager.instance.GetVisibleHumanAmbushTarget();
+				currentStep.UIObjectTracker = GameManager.instance.GetVisibleHumanAmbushTarget();
 			}
 			else if(currentStep.UICanvasObjectTracker == UICanvasObjectID.AnimalTargetMarker)
 			{
-				currentStep.UIObjectTracker = (GameObject)GameManager.instance.GetAnimalTargetMarker();
+				currentStep.UIObjectTracker = GameManager.instance.GetAnimalTargetMarker();
 			}
 			else if(currentStep.UICanvasObjectTracker == UICanvasObjectID.HumanAmbushSelectPanel)
 			{
-				currentStep.UIObjectTracker = (GameObject)GameManager.instance.GetHumanAmbushSelectPanel();
+				currentStep.UIObjectTracker = GameManager.instance.GetHumanAmbushSelectPanel();
 			}
 			else if(currentStep.UICanvasObjectTracker == UICanvasObjectID.SkillsTab)
 			{
