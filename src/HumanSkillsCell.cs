@@ -51,14 +51,14 @@ public class HumanSkillsCell : MonoBehaviour {
                             c.a = 0.75f;
                             s.buttonText.text = "Learning";
                             // Progress fill, e.g. 5 days to train with 3 left gives 1 - 2/5 = 0.6.
-                            float sValue = 1 - (float)((float)(myHumanInfo.GetSkillDaysTrainingLeft (data) - 1) / data.DaysToTrain); // need to take one off since we have progressed through the day
+                            float sValue = 1 - ((float)(myHumanInfo.GetSkillDaysTrainingLeft (data) - 1) / data.DaysToTrain); // need to take one off since we have progressed through the day
                             s.SetSliderValue (sValue);
                         } else {
                             if (myHumanInfo.IsTeachingSkill (data)) {
                                 c.a = 1f;
                                 s.buttonText.text = "Teaching";
                                 // Uses DaysToTrain as the teaching length as well.
-                                float sValue = 1 - (float)((float)(myHumanInfo.GetSkillDaysTeachingLeft (data) - 1) / data.DaysToTrain); // need to take one off since we have progressed through the day
+                                float sValue = 1 - ((float)(myHumanInfo.GetSkillDaysTeachingLeft (data) - 1) / data.DaysToTrain); // need to take one off since we have progressed through the day
                                 s.SetSliderValue (sValue);
                             } else {
                                 c.a = 1f;
