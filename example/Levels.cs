@@ -4,7 +4,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The example's scenes: builds each level the way its Unity scene would, holding only the objects
-/// the game's code finds or the jobs touch. The player's UI (Resources/UI/UICanvas) is not built
+/// the game's code finds or uses. The player's UI (Resources/UI/UICanvas) is not built
 /// here: InputManager loads it itself when the level has no canvas.
 ///
 /// Every level is a strip of camera nodes one view apart (a view is 2 * 7.5 * 1280/720 = 26.67
