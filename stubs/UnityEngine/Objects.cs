@@ -361,7 +361,7 @@ namespace UnityEngine {
 				return null;
 			}
 			if (!go.activeInHierarchy) {
-				Console.WriteLine("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+				Console.WriteLine("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
 			return World.StartCoroutine(this, routine);
