@@ -3195,8 +3195,8 @@ public class GameManager : MonoBehaviour {
 	
 	public HumanController GetHumanControllerNeedsHealing(HumanController healer) 
 	{
-		HumanController noDisease = null;
-		HumanController noDiseaseLowHealth = null;
+		HumanController mostHurt = null;
+		HumanController mostHurtDiseased = null;
 		int healthLow = 101;
 		
 		for(int i = 0; i < humanControllers.Count; i++) 
@@ -3212,18 +3212,18 @@ public class GameManager : MonoBehaviour {
 				// healer.
 				if(health < 100 || info.diseased || (info.carryingChild && IsBabyDiseasedOrHurt(info.carriedChildName))) {
 					if(health < healthLow) {
-						noDisease = controller;
+						mostHurt = controller;
 						healthLow = health;
 					}
 
 					if(info.diseased || (info.carryingChild && IsBabyDiseasedOrHurt(info.carriedChildName))) {
-						if(noDiseaseLowHealth != null) {
-							if(health < noDiseaseLowHealth.myHumanInfo.health) {
-								noDiseaseLowHealth = controller;
+						if(mostHurtDiseased != null) {
+							if(health < mostHurtDiseased.myHumanInfo.health) {
+								mostHurtDiseased = controller;
 							}
 						}
 						else {
-							noDiseaseLowHealth = controller;
+							mostHurtDiseased = controller;
 						}
 					}
 				}
@@ -3231,12 +3231,12 @@ public class GameManager : MonoBehaviour {
 		}
 
 		// Below 25 health, a diseased candidate wins over the merely injured one.
-		if(healthLow <= 25 && noDiseaseLowHealth != null) {
-			return noDiseaseLowHealth;
+		if(healthLow <= 25 && mostHurtDiseased != null) {
+			return mostHurtDiseased;
 		}
 
-		if(noDisease) {
-			return noDisease;
+		if(mostHurt) {
+			return mostHurt;
 		}
 		
 		return null;
