@@ -3145,8 +3145,7 @@ public class GameManager : MonoBehaviour {
 	
 	public GameObject GetAnimalTargetMarker() {
 		AnimalTargetMarker marker = FindObjectOfType(typeof(AnimalTargetMarker)) as AnimalTargetMarker;
-		GameObject target = marker ? marker.gameObject : null;
-		return target;
+		return marker ? marker.gameObject : null;
 	}
 
 	//! this is used by some ui-touched actions, to veto the received touch until the specific criteria is met
