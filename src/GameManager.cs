@@ -2698,9 +2698,9 @@ public class GameManager : MonoBehaviour {
 					Vector3 direction = thisAnimal.transform.position - thisHuman.transform.position;
 					direction.Normalize();
 					Vector3 sightAxis = -thisHuman.transform.right;
-					float radiansBetween = Vector3.Angle(direction, sightAxis);
+					float degreesBetween = Vector3.Angle(direction, sightAxis);
 					
-					if(radiansBetween < 75 || dist < 2.0f) {
+					if(degreesBetween < 75 || dist < 2.0f) {
 						animalsInView.Add(thisAnimal);
 					}
 				}
@@ -2735,9 +2735,9 @@ public class GameManager : MonoBehaviour {
 				else {
 					forwardAxis = thisAnimal.transform.right;
 				}
-				float radiansBetween = Vector3.Angle(direction, forwardAxis);
+				float degreesBetween = Vector3.Angle(direction, forwardAxis);
 				
-				if(radiansBetween < 75 || dist < 2.0f) {
+				if(degreesBetween < 75 || dist < 2.0f) {
 					humansInView.Add(thisHuman);
 				}
 			}
