@@ -83,12 +83,8 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             myHuman.StatusDisplayMyInfo();
             if (spearButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.spear) {
-					// Returns the old weapon before taking the new one; a sling maps to none, so
-					// nothing is returned for it, and a bow gives back its arrow too.
-					if (myHuman.GetWeapon () == WeaponType.bow) {
-						myPanel.ReturnWeaponType (ProductsType.arrow);
-					}
-					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
+					// Returns the old weapon before taking the new one.
+					ReturnCurrentWeapon ();
                     myPanel.UseWeaponType (ProductsType.spear);
                 }
                 myHuman.SetWeapon (WeaponType.spear);
@@ -100,10 +96,7 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             myHuman.StatusDisplayMyInfo();
             if (throwerButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.spearThrower) {
-					if (myHuman.GetWeapon () == WeaponType.bow) {
-						myPanel.ReturnWeaponType (ProductsType.arrow);
-					}
-					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
+					ReturnCurrentWeapon ();
 					myPanel.UseWeaponType (ProductsType.spear_thrower);
                 }
                 myHuman.SetWeapon (WeaponType.spearThrower);
@@ -116,7 +109,7 @@ public class HumanSelectHuntingCell : MonoBehaviour {
             if (bowButton.isOn) {
                 if (myHuman.GetWeapon () != WeaponType.bow) {
 					// As in SetHuman, the bow is taken with an arrow.
-					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
+					ReturnCurrentWeapon ();
                     myPanel.UseWeaponType (ProductsType.bow);
                     myPanel.UseWeaponType (ProductsType.arrow);
                 }
@@ -131,10 +124,7 @@ public class HumanSelectHuntingCell : MonoBehaviour {
                 // Sling takes nothing from stock, so only the previous weapon (a bow with its
                 // arrow) is returned.
                 if (myHuman.GetWeapon () != WeaponType.sling) {
-					if (myHuman.GetWeapon () == WeaponType.bow) {
-						myPanel.ReturnWeaponType (ProductsType.arrow);
-					}
-					myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
+					ReturnCurrentWeapon ();
                 }
                 myHuman.SetWeapon (WeaponType.sling);
             }
@@ -143,6 +133,17 @@ public class HumanSelectHuntingCell : MonoBehaviour {
 
     public void OnSelectMarker() {
     }
+
+	/// <summary>
+	/// Gives the held weapon back to the panel's stock, a bow with its arrow; a sling maps to none,
+	/// so nothing is returned for it.
+	/// </summary>
+	private void ReturnCurrentWeapon() {
+		if (myHuman.GetWeapon () == WeaponType.bow) {
+			myPanel.ReturnWeaponType (ProductsType.arrow);
+		}
+		myPanel.ReturnWeaponType (GetWeaponProductForWeaponType(myHuman.GetWeapon ()));
+	}
 
 	/// <summary>
 	/// Sling and any other type map to none.
